@@ -1,4 +1,3 @@
-using MiniJSON;
 
 public partial class gameSystem
 {
@@ -28,7 +27,7 @@ public partial class gameSystem
                     // The status bar is raised 70 pixels per unit of command_ini_wait_time, so it
                     // slides into place as that count falls. It is not drawn during battle result,
                     // jump or end.
-                    this.ply_stat_one_draw_sub(app, 91, -gameSystem.screen_ofy + -6 - app.command_ini_wait_time * 70, 1);
+                    this.ply_stat_one_draw_sub(app, 91, -screen_ofy + -6 - app.command_ini_wait_time * 70, 1);
                     if (app.draw_stat_str_chg_tim != 0)
                     {
                         // Counts down once per frame while the bar is shown and stops at 0.
@@ -66,7 +65,7 @@ public partial class gameSystem
             {
                 // A scr_flg[KEY_DIR_MAX] of 1 selects alpha mode 0, 2 selects mode 1, and so on.
                 // The mode is reset before the flush so other draws are unaffected.
-                gameSystem.shared_data.alpha_mode = (sbyte)(0 + (app.scr_flg[KEY_DIR_MAX] - 1));
+                shared_data.alpha_mode = (sbyte)(0 + (app.scr_flg[KEY_DIR_MAX] - 1));
                 int num9 = this.sint_get(app, app.scr_hensu, 262);
                 // Alpha is kept as a percentage and scaled to a byte: 50 gives 127 and 100 gives
                 // 255.
@@ -96,7 +95,7 @@ public partial class gameSystem
                     }
                     app.data_FlgHalfDrawAlphaWait--;
                 }
-                gameSystem.shared_data.alpha_mode = 0;
+                shared_data.alpha_mode = 0;
                 this.i3d_flush(app);
             }
         }
@@ -201,7 +200,7 @@ public partial class gameSystem
                 }
                 // sysTim/4%5 bobs the cursor 0-4 pixels, moving one step every 4 ticks.
                 this.draw_ptn(app, 94, 860, 355 + app.sysTim / 4 % 5);
-                this.sys_key_req(KEY_DIR_1, -gameSystem.screen_ofx, -gameSystem.screen_ofy, gameSystem.screen_width, gameSystem.screen_height, 1, 2);
+                this.sys_key_req(KEY_DIR_1, -screen_ofx, -screen_ofy, screen_width, screen_height, 1, 2);
             }
             else
             {
@@ -212,7 +211,7 @@ public partial class gameSystem
                     {
                         // Mode 2 with an item whose type entry is KEY_DIR_27 asks question
                         // KEY_DIR_0; everything else asks question 11.
-                        if (app.item_use_mode == 2 && gameSystem.item_dat_tbl[(int)app.use_item_num][2] == KEY_DIR_27)
+                        if (app.item_use_mode == 2 && item_dat_tbl[(int)app.use_item_num][2] == KEY_DIR_27)
                         {
                             if (gameSystem.japan)
                             {
@@ -474,7 +473,7 @@ public partial class gameSystem
                         // Stat lines cover ids below 190. Weapons below 130 read wep_str_tbl at id
                         // minus KEY_DIR_ANA_ALL; armour from 130 to 189 reads amr_def_tbl at id
                         // minus 130.
-                        if ((gameSystem.item_dat_tbl[(int)app.shop_item_list[app.menu_csr]][0] & 3) != 0)
+                        if ((item_dat_tbl[(int)app.shop_item_list[app.menu_csr]][0] & 3) != 0)
                         {
                             if (app.shop_item_list[app.menu_csr] < 130)
                             {
@@ -810,13 +809,13 @@ public partial class gameSystem
                     }
                     this.draw_ptn(app, 94, 840, 375 + app.sysTim / 4 % 5);
                     // A tap anywhere on the screen dismisses the notice.
-                    this.sys_key_req(KEY_DIR_0, -gameSystem.screen_ofx, -gameSystem.screen_ofy, gameSystem.screen_width, gameSystem.screen_height, 1, 2);
+                    this.sys_key_req(KEY_DIR_0, -screen_ofx, -screen_ofy, screen_width, screen_height, 1, 2);
                 }
             }
             this.ply_stat_one_draw_sub(app, 90, 550, 7);
             // Party stat comparison runs only for ids below 232 whose flags match 263. The
             // category is 0 below 130, 1 from 130 to 189, and 2 from 190 up.
-            if (app.mnuMax > 0 && app.shop_item_list[app.menu_csr] < 232 && app.menu_pos_spd_x == 0 && (gameSystem.item_dat_tbl[(int)app.shop_item_list[app.menu_csr]][0] & 263) != 0)
+            if (app.mnuMax > 0 && app.shop_item_list[app.menu_csr] < 232 && app.menu_pos_spd_x == 0 && (item_dat_tbl[(int)app.shop_item_list[app.menu_csr]][0] & 263) != 0)
             {
                 for (int l = 0; l < app.player_max; l++)
                 {
@@ -860,18 +859,18 @@ public partial class gameSystem
                         // drawn mirrored.
                         if (m == 2)
                         {
-                            num24 += gameSystem.screen_ofx;
+                            num24 += screen_ofx;
                         }
                         else
                         {
                             if (m == 1)
                             {
-                                num24 -= gameSystem.screen_ofx;
+                                num24 -= screen_ofx;
                             }
                         }
                         if (m == 1)
                         {
-                            gameSystem.shared_data.sprite_hanten_flg = 1;
+                            shared_data.sprite_hanten_flg = 1;
                         }
                         int flg2;
                         // The active speaker draws with value 100 and the others with
@@ -934,7 +933,7 @@ public partial class gameSystem
                         if (ptn_num >= 0)
                         {
                             int num26 = num24 + gameSystem.face_pos_tbl[(int)app.bupChr[m]][0];
-                            if (gameSystem.shared_data.sprite_hanten_flg == 1)
+                            if (shared_data.sprite_hanten_flg == 1)
                             {
                                 // A mirrored portrait also mirrors the overlay's left edge. For
                                 // example, a base 400 wide, a table offset of 100 and an overlay
@@ -959,7 +958,7 @@ public partial class gameSystem
                             // only while text is still printing or a voice is playing. sysTim/3%3
                             // steps through frames 0, 1, 2 every 3 ticks. Frame 0 with mouth_type
                             // 0 draws nothing, so the base's closed mouth shows.
-                            if (app.tere_type[m] == 0 && (app.scr_msg_put_cnt < app.scr_msg_cnt_max || gameSystem.voice_isplay()))
+                            if (app.tere_type[m] == 0 && (app.scr_msg_put_cnt < app.scr_msg_cnt_max || voice_isplay()))
                             {
                                 if (app.mouth_type[m] > 0 || app.sysTim / 3 % 3 != 0)
                                 {
@@ -974,7 +973,7 @@ public partial class gameSystem
                         if (ptn_num2 >= 0)
                         {
                             int num27 = num24 + gameSystem.face_pos_tbl[(int)app.bupChr[m]][2];
-                            if (gameSystem.shared_data.sprite_hanten_flg == 1)
+                            if (shared_data.sprite_hanten_flg == 1)
                             {
                                 num27 = num24 + this.get_ptn_width(app, app.bupNum[m] + num23) - gameSystem.face_pos_tbl[(int)app.bupChr[m]][2] - this.get_ptn_width(app, ptn_num2);
                             }
@@ -988,7 +987,7 @@ public partial class gameSystem
                         }
                         // sprite_hanten_flg is shared drawing state. It is reset here so later
                         // draws are not mirrored.
-                        gameSystem.shared_data.sprite_hanten_flg = 0;
+                        shared_data.sprite_hanten_flg = 0;
                     }
                 }
             }
@@ -1005,7 +1004,7 @@ public partial class gameSystem
                 }
                 else
                 {
-                    this.msg_window_draw(app, 11, 472 + gameSystem.screen_ofy, 0);
+                    this.msg_window_draw(app, 11, 472 + screen_ofy, 0);
                 }
             }
             result |= 8;
@@ -1032,7 +1031,7 @@ public partial class gameSystem
             // The page cursor shows when no effect runs or when bit 128 of efe_draw_flg is set.
             if (app.efe_draw_flg == 0 || (app.efe_draw_flg & 128) != 0)
             {
-                this.draw_ptn(app, 94, 905, 472 + gameSystem.screen_ofy + 104 + app.sysTim / 4 % 5);
+                this.draw_ptn(app, 94, 905, 472 + screen_ofy + 104 + app.sysTim / 4 % 5);
             }
             result |= 32768;
         }

@@ -1,4 +1,4 @@
-public class gameSystem
+public partial class gameSystem
 {
 	private void  menu_ctrl(gameSystem.GameLib app)
 	{

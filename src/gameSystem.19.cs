@@ -632,7 +632,7 @@ public partial class gameSystem {
 		start_idx &= 0xffff;
 
 		app.set_par_flg = 0;
-		app.makFlgCnt =	app.makWorpCnt = app.makObjCnt = app.makMstCnt = app.makMedalCnt = 0;
+		app.makFlgCnt =	(short)(app.makWorpCnt = app.makObjCnt = app.makMstCnt = app.makMedalCnt = 0);
 
 		if(makFlg == 2){
 			start_idx = app.scr_hensu[2] & 0xffff;

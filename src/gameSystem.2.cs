@@ -72,11 +72,11 @@ public partial class gameSystem
 		{
 			if (exp_flg == 0)
 			{
-				this.sint_add(app, app.scr_hensu, 746 + idx * 2, this.ply_next_lv[(int)app.scr_hensu[738 + idx]]);
+				this.sint_add(app, app.scr_hensu, 746 + idx * 2, ply_next_lv[(int)app.scr_hensu[738 + idx]]);
 			}
 			else if (exp_flg == 2)
 			{
-				this.sint_set(app, app.scr_hensu, 746 + idx * 2, this.ply_next_lv[(int)app.scr_hensu[738 + idx]]);
+				this.sint_set(app, app.scr_hensu, 746 + idx * 2, ply_next_lv[(int)app.scr_hensu[738 + idx]]);
 			}
 		}
 		else

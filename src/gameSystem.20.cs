@@ -201,7 +201,7 @@ public partial class gameSystem
                                     }
                                     else if (next == 84)
                                     {
-                                        app.kaiwa_sel_flg = (byte)1;
+                                        app.kaiwa_sel_flg = (sbyte)1;
                                         app.kaiwa_time = (byte)0;
                                         // Timed choice. Three characters are read and divided by
                                         // 10 (e.g. "090" gives 9), then capped at KEY_DIR_18. A
@@ -261,7 +261,7 @@ public partial class gameSystem
                                                 app.scr_msg[(int)app.scr_msg_line] = string.Empty;
                                                 app.scr_msg_line = (short)0;
                                             }
-                                            app.top_msg_flg = (byte)2;
+                                            app.top_msg_flg = (sbyte)2;
                                             topMsgState = 0;
                                         }
                                     }
@@ -316,7 +316,7 @@ public partial class gameSystem
                                             nameFlg = 1;
                                         else if (ch == 84)
                                         {
-                                            app.top_msg_flg = (byte)1;
+                                            app.top_msg_flg = (sbyte)1;
                                             topMsgState = 1;
                                         }
                                         else if (ch == 98)
@@ -358,7 +358,7 @@ public partial class gameSystem
                                                 text = app.ply_name_tbl[ch].Substring(0, next);
                                             }
                                             else
-                                                text = !this.japan ? this.e_tougijyou_emy_grp_name[(int)app.scr_hensu[KEY_DIR_6] * 4 * 3 + (int)app.scr_hensu[KEY_DIR_7] * 4 + (int)app.scr_hensu[KEY_DIR_SHARP]] : this.tougijyou_emy_grp_name[(int)app.scr_hensu[KEY_DIR_6] * 4 * 3 + (int)app.scr_hensu[KEY_DIR_7] * 4 + (int)app.scr_hensu[KEY_DIR_SHARP]];
+                                                text = !japan ? this.e_tougijyou_emy_grp_name[(int)app.scr_hensu[KEY_DIR_6] * 4 * 3 + (int)app.scr_hensu[KEY_DIR_7] * 4 + (int)app.scr_hensu[KEY_DIR_SHARP]] : this.tougijyou_emy_grp_name[(int)app.scr_hensu[KEY_DIR_6] * 4 * 3 + (int)app.scr_hensu[KEY_DIR_7] * 4 + (int)app.scr_hensu[KEY_DIR_SHARP]];
                                             // The whole name counts toward the typing length, so
                                             // it appears over addLen steps.
                                             addLen = text.Length;
@@ -403,7 +403,7 @@ public partial class gameSystem
                                     // time.
                                     if ((int)app.top_msg_flg != 0 && topMsgState == 0)
                                     {
-                                        app.top_msg_flg = (byte)0;
+                                        app.top_msg_flg = (sbyte)0;
                                         app.scr_msg_wait = (short)4;
                                         topMsgState = 2;
                                         app.scr_msg_idx = (short)startIdx;
@@ -578,7 +578,7 @@ public partial class gameSystem
                                 var keyIdx = this.get_sc_key_idx((long)app.joyTrg & 28672L);
                                 if ((int)app.sel_idx == keyIdx)
                                     chosen = 1;
-                                else if (gameSystem.touch_mode == 0 || (int)app.scr_hensu[3] == 4 || (int)app.scr_hensu[3] == KEY_DIR_10 || (int)app.yad_plate_flg == 2)
+                                else if (touch_mode == 0 || (int)app.scr_hensu[3] == 4 || (int)app.scr_hensu[3] == KEY_DIR_10 || (int)app.yad_plate_flg == 2)
                                     this.snd_req_sub(app, KEY_DIR_3, 1);
                                 else
                                     chosen = 1;
@@ -638,9 +638,9 @@ public partial class gameSystem
                                     app.scr_bgm_req_flg = app.scr_snd_req_flg = (short)0;
                                     app.mes_gold_flg = app.mes_medal_flg = app.mes_vib_flg = (sbyte)0;
                                     app.mes_fuki_bit = 0;
-                                    app.tefe_set_flg = app.top_msg_set_flg = app.item_clr_flg = app.item_set_flg = app.mes_befe_bit = app.mes_hen_bit = app.mes_flg_bit = 0U;
+                                    app.tefe_set_flg = app.top_msg_set_flg = app.item_clr_flg = app.item_set_flg = app.mes_befe_bit = app.mes_hen_bit = app.mes_flg_bit = 0;
                                     app.mes_flg_hen_rnd_cnt = 0;
-                                    app.mes_flg_hen_rnd_bit = 0U;
+                                    app.mes_flg_hen_rnd_bit = 0;
                                     app.mes_kakin_point_flg = (sbyte)0;
                                     // -9 clears bit 8 of cptDrw.
                                     app.cptDrw &= -9;
@@ -992,7 +992,7 @@ public partial class gameSystem
                         else if (arg0 == KEY_DIR_25 && arg1 == 2 && this.kakoi_hit_chk(app, 2) > 0)
                         {
                             app.air_ship_ofy = (sbyte)0;
-                            app.air_ship_addy = (byte)KEY_DIR_0;
+                            app.air_ship_addy = (sbyte)KEY_DIR_0;
                         }
                         app.scr_idx += (short)4;
                         if (arg0 != KEY_DIR_24)
@@ -1006,15 +1006,15 @@ public partial class gameSystem
                         // scr_hensu.
                         if (arg0 == 2998)
                         {
-                            this.code_analytics_value = arg1;
+                            code_analytics_value = arg1;
                             arg0 = -1;
                         }
                         else if (arg0 == 2999)
                         {
-                            if (this.code_analytics_value == 0)
-                                this.code_analytics_value = 1;
-                            this.analytics_send_idx(app, arg1, (long)this.code_analytics_value);
-                            this.code_analytics_value = 0;
+                            if (code_analytics_value == 0)
+                                code_analytics_value = 1;
+                            this.analytics_send_idx(app, arg1, (long)code_analytics_value);
+                            code_analytics_value = 0;
                             arg0 = -1;
                         }
                         else if (arg0 == 2996)
@@ -1129,7 +1129,7 @@ public partial class gameSystem
                         this.efe_wait_set(app, 1);
                         arg0 = this.get_scr_code(app, (int)app.scr_idx, 1);
                         app.worpPosX = (short)-1;
-                        app.worpFlg = arg0 != 99 ? (byte)2 : (byte)1;
+                        app.worpFlg = arg0 != 99 ? (sbyte)2 : (sbyte)1;
                         if ((int)app.makParCnt == 1)
                         {
                             // One parameter names a map; 192–196 set hensu[6] to 3 instead. More
@@ -1292,7 +1292,7 @@ public partial class gameSystem
                                 }
                                 else
                                     app.scr_flg[2] = (sbyte)2;
-                                app.code_put_work_str[0] = !this.japan ? amount.ToString() + " gold." : amount.ToString() + " GOLD";
+                                app.code_put_work_str[0] = !japan ? amount.ToString() + " gold." : amount.ToString() + " GOLD";
                                 app.code_put_work[0] = (byte)1;
                             }
                             else
@@ -1301,7 +1301,7 @@ public partial class gameSystem
                                 app.item_col_idx2 = (byte)this.item_icon_ptn_get(app, itemIdx);
                                 app.item_col_idx = (byte)(10 + kind);
                                 this.item_chk(app, itemIdx, 2);
-                                app.code_put_work_str[0] = !this.japan ? this.e_item_nam_tbl[itemIdx] : this.item_nam_tbl[itemIdx];
+                                app.code_put_work_str[0] = !japan ? e_item_nam_tbl[itemIdx] : item_nam_tbl[itemIdx];
                                 app.code_put_work[0] = (byte)amount;
                             }
                             app.scr_hensu[318] = (short)app.code_put_work[0];
@@ -1323,7 +1323,7 @@ public partial class gameSystem
                                     this.mini_map_point_set(app, (int)app.gchr_x[chrIdx], (int)app.gchr_y[chrIdx], app.gchr_atr_size_x[chrIdx], app.gchr_atr_size_y[chrIdx], -1);
                                 }
                             }
-                            app.scr_tbox_msg_flg = (byte)1;
+                            app.scr_tbox_msg_flg = (sbyte)1;
                             // Gold leaves itemIdx at −1 in the work address.
                             this.set_scr_work(app, arg0, itemIdx);
                         }

@@ -67,7 +67,7 @@ public partial class gameSystem{
 								draw_ptn_sub2( app,
 									96 + (app.sysTim / 4 %3), 8, 446 + screen_ofy, 100, 100, 0, 
 									70    , 100      , 0, 
-									0, 0  , 0      , 0, 0, 0 );
+									0, 0  , 0      , 0, 0 );
 							}
 						}
 					}

@@ -1,5 +1,3 @@
-using Battle;
-using Map;
 using UnityEngine;
 
 public partial class gameSystem{

@@ -798,7 +798,7 @@ public partial class gameSystem
 				{
 					// Registers button keys 12 to 15, the range that the shortcut mask in
 					// tougijyou_ctrl turns back into indices.
-					this.sys_key_req((long)num7, num + (int)this.sel_btn_pos_tbl[num4, 0] + i * (int)this.sel_btn_pos_tbl[num4, 2], num2 + 100, (int)this.sel_btn_pos_tbl[num4, 1], 70, 1, 2);
+					this.sys_key_req((int)num7, num + (int)this.sel_btn_pos_tbl[num4, 0] + i * (int)this.sel_btn_pos_tbl[num4, 2], num2 + 100, (int)this.sel_btn_pos_tbl[num4, 1], 70, 1, 2);
 				}
 			}
 		}
@@ -844,7 +844,7 @@ public partial class gameSystem
 				}
 				if (app.selGrp == 1)
 				{
-					this.sys_key_req((long)(12 + i), num + (int)this.sel_btn_pos_tbl[num3, 0] + i * (int)this.sel_btn_pos_tbl[num3, 2], num2 + 100, (int)this.sel_btn_pos_tbl[num3, 1], 70, 1, 2);
+					this.sys_key_req((int)(12 + i), num + (int)this.sel_btn_pos_tbl[num3, 0] + i * (int)this.sel_btn_pos_tbl[num3, 2], num2 + 100, (int)this.sel_btn_pos_tbl[num3, 1], 70, 1, 2);
 				}
 				this.window_draw(app, num + (int)this.sel_btn_pos_tbl[num3, 0] + i * (int)this.sel_btn_pos_tbl[num3, 2], num2 + 100, (int)this.sel_btn_pos_tbl[num3, 1], 70, num6, num5, 100);
 				if (gameSystem.japan)
@@ -909,7 +909,7 @@ public partial class gameSystem
 				}
 				this.draw_ptn(app, 94, 790, 328 + app.sysTim / 4 % 5);
 				// A full-screen key 12 lets a tap anywhere close the not-enough-gold message.
-				this.sys_key_req(12L, (int)(-(int)this.screen_ofx), (int)(-(int)this.screen_ofy), this.screen_width, this.screen_height, 1, 2);
+				this.sys_key_req(12, (int)(-(int)this.screen_ofx), (int)(-(int)this.screen_ofy), this.screen_width, this.screen_height, 1, 2);
 			}
 		}
 		this.draw_ptn_sub(app, 111, 661, 11, 100, 100, 0);

@@ -191,10 +191,10 @@ public partial class gameSystem
 			num6 = (int)app.sys_save [(int)this.icade_opt_syssave_idx [i]];
 			this.__setColor (app, 16580352);
 			if(japan){
-				this.drawString (this.icade_opt_str [i], num11, num12, -1, 1);
+				this.drawString (icade_opt_str [i], num11, num12, -1, 1);
 			}
 			else{
-				this.drawString (this.e_icade_opt_str [i], num11, num12, -1, 1);
+				this.drawString (e_icade_opt_str [i], num11, num12, -1, 1);
 			}
 			for (int j = 0; j < (int)this.icade_opt_idx_cnt [i]; j++) {
 				int num14 = 100;
@@ -214,10 +214,10 @@ public partial class gameSystem
 						// Only values 4..11 have a button name, indexed from 0.
 						if (num6 >= 4 && num6 <= 11) {
 							if(japan){
-								this.drawString_sub (app, this.icade_opt_btn_str [num6 - 4], num16, num12, 1);
+								this.drawString_sub (app, icade_opt_btn_str [num6 - 4], num16, num12, 1);
 							}
 							else{
-								this.drawString_sub (app, this.e_icade_opt_btn_str [num6 - 4], num16, num12, 1);
+								this.drawString_sub (app, e_icade_opt_btn_str [num6 - 4], num16, num12, 1);
 							}
 						}
 					}
@@ -428,7 +428,7 @@ public partial class gameSystem
 		if (num > 0) {
 			// Layout: a count byte, then per rectangle four 2-byte values (min x, min y, max x,
 			// max y) in tiles, scaled by 60 to pixels.
-			app.scr_stop_cnt = (short)app.any_buff [0];
+			app.scr_stop_cnt = (sbyte)app.any_buff [0];
 			if ((int)app.scr_stop_cnt <= gameSystem.GameDefine.KEY_DIR_ANA_ALL) {
 				int num2 = 1;
 				for (int i = 0; i < (int)app.scr_stop_cnt; i++) {
@@ -483,7 +483,7 @@ public partial class gameSystem
 		app.map_worp_make_flg = 0;
 		app.map_worp_cnt = 0;
 		if (num > 0) {
-			app.map_worp_cnt = (short)app.any_buff [0];
+			app.map_worp_cnt = (sbyte)app.any_buff [0];
 			if ((int)app.map_worp_cnt <= 102) {
 				int num2 = 1;
 				for (int i = 0; i < (int)app.map_worp_cnt; i++) {
@@ -492,7 +492,7 @@ public partial class gameSystem
 					for (int j = 0; j < 11; j++) {
 						int num3 = (int)this.worp_data_get_tbl [j];
 						if ((int)num3 >= 0) {
-							app.map_worp [i] [num3] = (short)((int)app.any_buff [num2]);
+							app.map_worp [i] [num3] = (sbyte)((int)app.any_buff [num2]);
 							num3++;
 						}
 						num2 ++;
@@ -910,7 +910,7 @@ public partial class gameSystem
                         this.ply_next_pos_add(app, num12, num13);
                     }
                 }
-                this.gctrl_chara_worp(app, (int)app.plyIdx, (short)num4, (short)num5, (int)app.gchr_muki[(int)app.plyIdx]);
+                this.gctrl_chara_worp(app, (int)app.plyIdx, (short)num4, (short)num5, (short)app.gchr_muki[(int)app.plyIdx]);
                 if (app.sys_save[gameSystem.GameDefine.KEY_DIR_16] == 0)
                 {
                     this.route_search_loop(app, num3, num11);

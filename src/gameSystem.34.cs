@@ -472,7 +472,7 @@ public partial class gameSystem
 						app.worpWalkOld = 0;
 					}
 					int talkDir = (slideResult != 2) ? ((int)app.gchr_move_muki[num]) : app.nuru_vec;
-					int target = this.talk_chk(app, (int)app.plyIdx, (int)app.gchr_x[(int)app.plyIdx], (int)app.gchr_y[(int)app.plyIdx], (sbyte)talkDir, 1);
+					int target = this.talk_chk(app, (int)app.plyIdx, (short)app.gchr_x[(int)app.plyIdx], (short)app.gchr_y[(int)app.plyIdx], (sbyte)talkDir, 1);
 					if (target != -1 && ((int)app.gchr_flg[(int)app.plyIdx] & 192) == 0)
 					{
 						if ((int)app.gchr_char_type[target] == 1 && (int)app.gchr_hp[target] > 0)
@@ -606,7 +606,7 @@ public partial class gameSystem
 						}
 						if ((int)app.gchr_hp[(int)app.genCnt] > 0)
 						{
-							app.scr_hensu[11] = (int)((short)((int)app.genCnt));
+							app.scr_hensu[11] = (short)((short)((int)app.genCnt));
 							this.Scr_event_go_chk(app, (short)num);
 						}
 					}

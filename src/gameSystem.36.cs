@@ -584,7 +584,7 @@ public partial class gameSystem
                             worp_pos_para_set(app, app.plyIdx);
                             app.worpPosX = app.scr_hensu[1466 + app.plyIdx];
                             app.worpPosY = app.scr_hensu[1468 + app.plyIdx];
-                            app.worpMuki = (int)app.gchr_muki[app.plyIdx];
+                            app.worpMuki = (sbyte)app.gchr_muki[app.plyIdx];
                             app.worpMap = app.scr_hensu[1464 + app.plyIdx];
                             app.scr_hensu[6] = 6;
                             app.local_map_jmp = -1;
@@ -839,7 +839,7 @@ public partial class gameSystem
                 chr_height_set(app, app.ply_sub_num);
                 app.ply_fmov_x[0] = app.gchr_x[0] << 16;
                 app.ply_fmov_y[0] = app.gchr_y[0] << 16;
-                app.ply_fmov_muki[0] = (int)app.gchr_muki[0];
+                app.ply_fmov_muki[0] = (sbyte)app.gchr_muki[0];
             }
             else
             {

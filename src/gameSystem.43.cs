@@ -767,7 +767,7 @@ public partial class gameSystem {
         // Weapon ids 50..129 index wep_str_tbl from 0. Mode 2 leaves the weapon out, mode 0 adds
         // the four per-character bonuses, and mode 1 returns the weapon value only.
         if (wep >= 50 && wep < 130 && mode != 2) {
-            atk += (int)this.wep_str_tbl[wep - 50];
+            atk += (int)wep_str_tbl[wep - 50];
         }
         if (mode == 0) {
             atk += (int)app.scr_hensu[474 + chr] + (int)app.scr_hensu[562 + chr] + (int)app.scr_hensu[936 + chr] + (int)app.scr_hensu[968 + chr];
@@ -778,7 +778,7 @@ public partial class gameSystem {
     private int get_wep_atk(gameSystem.GameLib app,int wep,int param,int mode,int add_lv) {
         int atk = 0;
         if (wep >= 50 && wep < 130 && mode != 2) {
-            atk += (int)this.wep_str_tbl[wep - 50];
+            atk += (int)wep_str_tbl[wep - 50];
         }
         return atk;
     }

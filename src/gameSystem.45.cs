@@ -167,10 +167,10 @@ public partial class gameSystem {
 		int local2;
 		if (app.selSys == 0) {
 			if (japan) {
-				sel_window_draw_sub(app, KEY_DIR_ANA_ALL, 205, this.menu_sel_str_tbl[2], this.menu_sel_ans_str_tbl[2], app.sel_window_enable_tbl, 4, app.selGrp, KEY_DIR_0, 0);
+				sel_window_draw_sub(app, KEY_DIR_ANA_ALL, 205, menu_sel_str_tbl[2], menu_sel_ans_str_tbl[2], app.sel_window_enable_tbl, 4, app.selGrp, KEY_DIR_0, 0);
 			}
 			else {
-				sel_window_draw_sub(app, KEY_DIR_ANA_ALL, 205, this.e_menu_sel_str_tbl[2], this.e_menu_sel_ans_str_tbl[2], app.sel_window_enable_tbl, 4, app.selGrp, KEY_DIR_0, 0);
+				sel_window_draw_sub(app, KEY_DIR_ANA_ALL, 205, e_menu_sel_str_tbl[2], e_menu_sel_ans_str_tbl[2], app.sel_window_enable_tbl, 4, app.selGrp, KEY_DIR_0, 0);
 			}
 		}
 		else {

@@ -661,9 +661,9 @@ public partial class gameSystem {
 	    							{
 	    								app.mnuFlg |= (int) 1048576;
 	    								menu_item_warp_init( app, new Delegate( menu_skill_draw ) );
-	    								app.item_use_mode = (byte) 5;
-	    								app.use_item_num = (int) app.have_item_list[ app.itemIdx ];
-	    								app.use_item_chr = (int) app.scr_hensu[ 269 + app.show_chr ];
+	    								app.item_use_mode = (sbyte) 5;
+	    								app.use_item_num = (short) app.have_item_list[ app.itemIdx ];
+	    								app.use_item_chr = (short) app.scr_hensu[ 269 + app.show_chr ];
 	    							}
 	    							else
 	    							{
@@ -687,7 +687,7 @@ public partial class gameSystem {
 		    						{
 		    							if( skill_data_tbl[ (int) app.have_item_list[ app.itemIdx ] ][ 3 ] == 0 )
 		    							{
-		    								app.item_use_mode = (byte) 5;
+		    								app.item_use_mode = (sbyte) 5;
 		    								app.selUse = 0;
 		    								if( app.player_max <= 2 )
 		    								{
@@ -700,20 +700,20 @@ public partial class gameSystem {
 		    							}
 		    							else
 		    							{
-		    								app.item_use_mode = (byte) 6;
+		    								app.item_use_mode = (sbyte) 6;
 		    								app.selUse = 0;
 		    								sel_ctrl_init( app, (int) 1, (int) app.selUse, (int) 2 );
 		    							}
 		    						}
 		    						else
 		    						{
-		    							app.item_use_mode = (byte) 6;
+		    							app.item_use_mode = (sbyte) 6;
 		    							app.selUse = 0;
 		    							sel_ctrl_init( app, (int) 1, (int) app.selUse, (int) 2 );
 		    						}
 		
-		    						app.use_item_num = (int) app.have_item_list[ app.itemIdx ];
-		    						app.use_item_chr = (int) app.scr_hensu[ 269 + app.show_chr ];
+		    						app.use_item_num = (short) app.have_item_list[ app.itemIdx ];
+		    						app.use_item_chr = (short) app.scr_hensu[ 269 + app.show_chr ];
 		    						
 		    						app.mnuFlg |= (int) 8192;
 		    						app.sftKeyChg2 = (byte) 0;

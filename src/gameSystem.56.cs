@@ -254,7 +254,7 @@ public partial class gameSystem {
 		}
 		//--<死亡キャラが行動キャラだった場合、行動キャラ処理を終了させる>--
 		if(idx==app.btl_act_que_tbl[0] ){
-			app.other_flg = app.other_flg | (1<<4);
+			app.other_flg = (short)(app.other_flg | (1<<4));
 			app.bcombo_ply_flg=false;	//<コンボ中フラグも解除>
 		}
 		if((app.btl_chr_flg[idx]&0x02000000)>0 ){

@@ -293,7 +293,7 @@ public partial class gameSystem
             app.btl_chr_turn[a] = 0;
             app.btl_ref_draw_time[a] = 0;
             app.btl_chr_vector[a] = 0;
-            app.over_kill_num[a] = (short)0;
+            app.over_kill_num[a] = (sbyte)0;
             app.renkei_atk_chr_idx[a] = 0;
             app.btl_chr_lv[a] = 0;
             app.skl_count[a] = 0;
@@ -338,8 +338,8 @@ public partial class gameSystem
             app.btl_chr_ofs_x[a] = (short)0; ;
             app.btl_chr_ptn_cancel_cnt[a] = 0;
             app.death_dam_req_flg[a] = false;
-            app.brain_action_time[a] = (short)0; ;
-            app.auto_brain_hosei_chk[a] = (short)0; ;
+            app.brain_action_time[a] = (sbyte)0; ;
+            app.auto_brain_hosei_chk[a] = (sbyte)0; ;
             app.kabaware_chr_idx[a] = 0;
         }
         // Enemy-side tables have 6 slots. -120 marks every enemy skill entry as empty, and -1
@@ -353,7 +353,7 @@ public partial class gameSystem
             app.btl_emy_skill[a][4] = -120;
             app.btl_mst_skl_tbl_no[a] = 0;
             app.btl_chr_death_turn[a] = 0;
-            app.skill_fore_use_flg[a] = (short)0; ;
+            app.skill_fore_use_flg[a] = (sbyte)0; ;
             app.tag_lock_idx[a] = -1;
             app.btl_emy_atk_tag[a] = 0;
             app.dam_bar_write_flg[a] = false;
@@ -427,8 +427,8 @@ public partial class gameSystem
             app.obj_ani_end_req_dat[a, 1] = 0;
             app.obj_ani_end_req_name[a] = string.Empty;
             app.chr_ani_end_req[a, 0] = -1;
-            app.chr_ani_end_req[a, 1] = (short)0; ;
-            app.chr_ani_end_req[a, 2] = (short)0; ;
+            app.chr_ani_end_req[a, 1] = (sbyte)0; ;
+            app.chr_ani_end_req[a, 2] = (sbyte)0; ;
         }
         for (a = 0; a < KEY_DIR_0 + 6; a++)
         {
@@ -462,7 +462,7 @@ public partial class gameSystem
         btl_msg_log_clear(app);
         efe_all_reset(0, 0);
         app.req_sound[0] = -1;
-        app.req_sound[1] = (short)0; ;
+        app.req_sound[1] = (sbyte)0; ;
         app.btl_ply_max = 0;
         app.btl_emy_max = 0;
         app.btl_chr_max = 0;
@@ -494,12 +494,12 @@ public partial class gameSystem
         app.btl_get_exp = (short)0; ;
         app.btl_get_gold = (short)0; ;
         app.btl_get_skill_point = (short)0; ;
-        app.btl_get_skill_point_bonus = app.btl_get_exp_bonus = app.btl_get_gold_bonus = 0;
+        app.btl_get_skill_point_bonus = (short)(app.btl_get_exp_bonus = app.btl_get_gold_bonus = 0);
         app.keep_get_sp = (short)0; ;
         app.skl_combo_num = (short)0; ;
         app.skl_combo_draw_num = app.skl_combo_draw_num_sub = 0;
         app.double_atk_death_time = -1;
-        app.atk_dam_late = (short)1; ;
+        app.atk_dam_late = (sbyte)1; ;
         app.result_wait = 0;
         app.get_item_wait = 0;
         app.kakuri_chr_idx = 0;
@@ -588,7 +588,7 @@ public partial class gameSystem
         app.skl_effect_on = false;
         app.boss_cam_flg = false;
         app.boss_ring_roll_num = app.boss_ring_roll_num2 = 1f;
-        app.bcombo_num_idx = (short)0; ;
+        app.bcombo_num_idx = (sbyte)0; ;
         app.btl_shouhi_agp_num = 0;
         // b_menu_act_time_now starts at 0. The menu slide offsets above are then 0 horizontally
         // and 300 px vertically.
@@ -604,7 +604,7 @@ public partial class gameSystem
         app.draw_stat_str_chg_tim = 0;
         app.emy_draw_stat_str_chg_tim = 0;
         app.btl_rank_pt = 0;
-        app.boss_job_type = (short)0; ;
+        app.boss_job_type = (sbyte)0; ;
         app.chr_hanten_reset_flg = false;
         app.stan_moji_draw_flg = false;
         app.stan_button_draw_flg = false;

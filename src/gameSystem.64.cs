@@ -191,7 +191,7 @@ public partial class gameSystem : MonoBehaviour {
 		app.reflect_cnt = 0;
 		app.reflect_cnt_keep = 0;
 		app.double_atk_death_time = -1;
-		app.mov_chk_cnt = app.efe_chk_cnt = 0;
+		app.mov_chk_cnt = (sbyte)(app.efe_chk_cnt = 0);
 		app.dice_set_num = 0;
 		app.btlaniTime2 = -1;
 		app.btl_shouhi_hp = app.btl_shouhi_ep = 0;
@@ -741,7 +741,7 @@ public partial class gameSystem : MonoBehaviour {
 				{
 					// 演出終了時の値を純利にもどしておく。
 					app.skl_combo_num = app.skl_combo_draw_num = app.skl_combo_draw_num_sub = 0;
-					app.btl_get_exp_bonus = app.btl_get_skill_point_bonus = app.btl_get_gold_bonus = 0;
+					app.btl_get_exp_bonus = app.btl_get_skill_point_bonus = (short)(app.btl_get_gold_bonus = 0);
 					app.btl_get_exp = app.btl_get_gold = app.get_item_cnt = 0;
 					
 					for( i=0; i<app.btl_chr_max; i++ )

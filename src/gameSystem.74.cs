@@ -1,7 +1,5 @@
 using UnityEngine;
-using mdb;
 using Velroren;
-using Jewelry;
 
 public partial class gameSystem
 {

@@ -31,9 +31,9 @@ public partial class gameSystem
 		// not done.
 		if (app.efe_wait_pha == 1)
 		{
-			app.efe_wait_worp_x = (int)chipx;
-			app.efe_wait_worp_y = (int)chipy;
-			app.efe_wait_worp_muki = (int)muki;
+			app.efe_wait_worp_x = (short)chipx;
+			app.efe_wait_worp_y = (short)chipy;
+			app.efe_wait_worp_muki = (sbyte)muki;
 			return;
 		}
 		this.gctrl_chara_worp(app, app.plyIdx, chipx, chipy, muki);
@@ -172,7 +172,7 @@ public partial class gameSystem
 			// Index 0 is left as it is, and index 1 is overwritten after the loop.
 			for (int i = 1; i < num; i++)
 			{
-				app.image_ptn[i] = (int)this.chr_ptn_idx_tbl[i][0];
+				app.image_ptn[i] = (short)this.chr_ptn_idx_tbl[i][0];
 			}
 			app.image_ptn[1] = gameSystem.KEY_DIR_ANA_ALL3;
 		}

@@ -451,14 +451,14 @@ public partial class gameSystem {
 
 		clip_enable_flg = false;
 		SprReq(shared_data.all_img[2],
-					(float)(target_x), (float)(-screen_ofy), -1, -1,-1, -1,
-					0, 0, 200, 200, 0, -1.0f, 0);
+					(int)(target_x), (int)(-screen_ofy), -1, -1,-1, -1,
+					0, 0, 200, 200, 0, -1, 0);
 		SprReq(shared_data.all_img[9],
-					(float)(work2), (float)(-screen_ofy), -1, -1,-1, -1,
-					0, 0, 200, 200, 0, -1.0f, 0);
+					(int)(work2), (int)(-screen_ofy), -1, -1,-1, -1,
+					0, 0, 200, 200, 0, -1, 0);
 		SprReq(shared_data.all_img[9],
-					(float)(work2 + half_width), (float)(-screen_ofy), -1, -1,-1, -1,
-					0, 0, 200, 200, 0, -1.0f, 0);
+					(int)(work2 + half_width), (int)(-screen_ofy), -1, -1,-1, -1,
+					0, 0, 200, 200, 0, -1, 0);
 		clip_enable_flg = true;
 		// logo描画
 		if(app.logo_cnt != -1) {
@@ -712,14 +712,14 @@ public partial class gameSystem {
 								580 + screen_ofy,
 								50,50,
 								0,alpha,100,
-								0,0,0,0,0,0,0);
+								0,0,0,0,0,0);
 			}
 			else {
 				draw_ptn_sub2(app,238,890 + screen_ofx,
 								580 + screen_ofy,
 								50,50,
 								0,alpha,100,
-								0,0,0,0,0,0,0);
+								0,0,0,0,0,0);
 				sys_key_req(KEY_DIR_21,
 							890 + screen_ofx,
 							580 + screen_ofy,

@@ -1,0 +1,133 @@
+public partial class gameSystem
+{
+	public const int KEY_DIR_5 = 17;
+	public const int KEY_DIR_6 = 18;
+	public const int KEY_DIR_9 = 21;
+	public const int KEY_DIR_10 = 22;
+	public const int KEY_DIR_11 = 23;
+	public const int KEY_DIR_12 = 24;
+	public const int KEY_DIR_13 = 25;
+	public const int KEY_DIR_14 = 26;
+	public const int KEY_DIR_15 = 27;
+	public const int KEY_DIR_16 = 28;
+	public const int KEY_DIR_17 = 29;
+	public const int KEY_DIR_19 = 31;
+	public const int KEY_DIR_21 = 33;
+	public const int KEY_DIR_22 = 34;
+	public const int KEY_DIR_23 = 35;
+	public const int KEY_DIR_24 = 36;
+	public const int KEY_DIR_25 = 37;
+	public const int KEY_DIR_26 = 38;
+	public const int KEY_DIR_27 = 39;
+	public const int KEY_DIR_28 = 40;
+	public const int KEY_DIR_29 = 41;
+	public const int KEY_DIR_30 = 42;
+	public const int KEY_DIR_31 = 43;
+	// key_idx_flg_tbl entries 44..54 in this order; key_on_proc treats 50..53 as the analog slots
+	public const int KEY_DIR_SC_UP = 44;
+	public const int KEY_DIR_SC_DN = 45;
+	public const int KEY_DIR_MENU = 46;
+	public const int KEY_DIR_ASTER = 47;
+	public const int KEY_DIR_SHARP = 48;
+	public const int KEY_DIR_MOVE = 49;
+	public const int KEY_DIR_ANA_ALL2 = 51;
+	public const int KEY_DIR_ANA_ALL3 = 52;
+	public const int KEY_DIR_ANA_ALL4 = 53;
+	public const int KEY_SENSOR_INIT = 54;
+	// window_draw frame patterns 52..59, and the treasure chest pair {KEY_DIR_MAX, 57}, {58, 59} in gameSystem.5.cs
+	public const int KEY_DIR_ALL = 55;
+	public const int KEY_DIR_MAX = 56;
+	// (KeyCode)KEY_ALL_WORK_IDX stands for the X button (KeyCode.X = 120) between A/B and Y in gameSystem.74.cs
+	public const int KEY_ALL_WORK_IDX = 120;
+	// key indexes of the title's contact and Facebook buttons, tested as joyTrg bits 4194304L and 8388608L
+	public const long KEY_LADDER = 22;
+	public const long KEY_MANUVA = 23;
+	// key_on_proc modes 256, 512, 1024 and 768; imgW/imgH = SYS_KEY_BUTTON_MOVE_END/SYS_KEY_BUTTON_OFF in gameSystem.52.cs
+	public const int SYS_KEY_BUTTON_OFF = 512;
+	public const int SYS_KEY_BUTTON_MOVE = 768;
+	public const float PI = 3.14159265f;
+	// the four direction bits 1|8|64|128, written as 0xC9 and 201L elsewhere
+	public const long DEF_KEY_MOVE = 201L;
+	// key_idx_flg_tbl[8], [10], [11]; onKeyEventBack sends 256L for soft key 0, q_select tests 1024|128|64|8|1 for _KEY_DIR_SELECT | DEF_KEY_MOVE
+	public const long _KEY_DIR_SOFT1 = 256L;
+	public const long _KEY_DIR_SELECT = 1024L;
+	public const long _KEY_DIR_CANCEL = 2048L;
+	public const long _KEY_DIR_0 = 1L << KEY_DIR_0;
+	public const long _KEY_DIR_1 = 1L << KEY_DIR_1;
+	public const long _KEY_DIR_2 = 1L << 14;
+	public const long _KEY_DIR_3 = 1L << KEY_DIR_3;
+	public const long _KEY_DIR_4 = 1L << KEY_DIR_4;
+	public const long _KEY_DIR_5 = 1L << KEY_DIR_5;
+	public const long _KEY_DIR_6 = 1L << KEY_DIR_6;
+	public const long _KEY_DIR_7 = 1L << KEY_DIR_7;
+	public const long _KEY_DIR_8 = 1L << KEY_DIR_8;
+	public const long _KEY_DIR_9 = 1L << KEY_DIR_9;
+	public const long _KEY_DIR_14 = 1L << KEY_DIR_14;
+	public const long _KEY_DIR_15 = 1L << KEY_DIR_15;
+	public const long _KEY_DIR_16 = 1L << KEY_DIR_16;
+	public const long _KEY_DIR_17 = 1L << KEY_DIR_17;
+	public const long _KEY_DIR_18 = 1L << KEY_DIR_18;
+	public const long _KEY_DIR_19 = 1L << KEY_DIR_19;
+	public const long _KEY_DIR_20 = 1L << KEY_DIR_20;
+	public const long _KEY_DIR_21 = 1L << KEY_DIR_21;
+	public const long _KEY_DIR_22 = 1L << KEY_DIR_22;
+	public const long _KEY_DIR_23 = 1L << KEY_DIR_23;
+	public const long _KEY_DIR_24 = 1L << KEY_DIR_24;
+	public const long _KEY_DIR_25 = 1L << KEY_DIR_25;
+	public const long _KEY_DIR_26 = 1L << KEY_DIR_26;
+	public const long _KEY_DIR_27 = 1L << KEY_DIR_27;
+	public const long _KEY_DIR_28 = 1L << KEY_DIR_28;
+	public const long _KEY_DIR_29 = 1L << KEY_DIR_29;
+	public const long _KEY_DIR_31 = 1L << KEY_DIR_31;
+	public const long _KEY_DIR_SC_UP = 1L << KEY_DIR_SC_UP;
+	public const long _KEY_DIR_SC_DN = 1L << KEY_DIR_SC_DN;
+	public const long _KEY_DIR_MENU = 1L << KEY_DIR_MENU;
+	public const long _KEY_DIR_ASTER = 1L << KEY_DIR_ASTER;
+	public const long _KEY_DIR_SHARP = 1L << KEY_DIR_SHARP;
+	public const long _KEY_DIR_MOVE = 1L << KEY_DIR_MOVE;
+	public const long _KEY_DIR_ANA_ALL = 1L << KEY_DIR_ANA_ALL;
+	public const long _KEY_DIR_ANA_ALL2 = 1L << KEY_DIR_ANA_ALL2;
+	public const long _KEY_DIR_ANA_ALL3 = 1L << KEY_DIR_ANA_ALL3;
+	public const long _KEY_DIR_ANA_ALL4 = 1L << KEY_DIR_ANA_ALL4;
+	public const long _KEY_SENSOR_INIT = 1L << KEY_SENSOR_INIT;
+
+	public static class GameDefine
+	{
+		public const int KEY_DIR_0 = gameSystem.KEY_DIR_0;
+		public const int KEY_DIR_1 = gameSystem.KEY_DIR_1;
+		public const int KEY_DIR_3 = gameSystem.KEY_DIR_3;
+		public const int KEY_DIR_4 = gameSystem.KEY_DIR_4;
+		public const int KEY_DIR_5 = gameSystem.KEY_DIR_5;
+		public const int KEY_DIR_6 = gameSystem.KEY_DIR_6;
+		public const int KEY_DIR_7 = gameSystem.KEY_DIR_7;
+		public const int KEY_DIR_8 = gameSystem.KEY_DIR_8;
+		public const int KEY_DIR_9 = gameSystem.KEY_DIR_9;
+		public const int KEY_DIR_10 = gameSystem.KEY_DIR_10;
+		public const int KEY_DIR_11 = gameSystem.KEY_DIR_11;
+		public const int KEY_DIR_12 = gameSystem.KEY_DIR_12;
+		public const int KEY_DIR_13 = gameSystem.KEY_DIR_13;
+		public const int KEY_DIR_16 = gameSystem.KEY_DIR_16;
+		public const int KEY_DIR_18 = gameSystem.KEY_DIR_18;
+		public const int KEY_DIR_20 = gameSystem.KEY_DIR_20;
+		public const int KEY_DIR_22 = gameSystem.KEY_DIR_22;
+		public const int KEY_DIR_23 = gameSystem.KEY_DIR_23;
+		public const int KEY_DIR_24 = gameSystem.KEY_DIR_24;
+		public const int KEY_DIR_27 = gameSystem.KEY_DIR_27;
+		public const int KEY_DIR_29 = gameSystem.KEY_DIR_29;
+		public const int KEY_DIR_SC_DN = gameSystem.KEY_DIR_SC_DN;
+		public const int KEY_DIR_MENU = gameSystem.KEY_DIR_MENU;
+		public const int KEY_DIR_ASTER = gameSystem.KEY_DIR_ASTER;
+		public const int KEY_DIR_MOVE = gameSystem.KEY_DIR_MOVE;
+		public const int KEY_DIR_ANA_ALL = gameSystem.KEY_DIR_ANA_ALL;
+		public const int KEY_DIR_ANA_ALL2 = gameSystem.KEY_DIR_ANA_ALL2;
+		public const int KEY_DIR_ANA_ALL3 = gameSystem.KEY_DIR_ANA_ALL3;
+		public const int KEY_DIR_ANA_ALL4 = gameSystem.KEY_DIR_ANA_ALL4;
+		public const int KEY_SENSOR_INIT = gameSystem.KEY_SENSOR_INIT;
+		public const int KEY_DIR_ALL = gameSystem.KEY_DIR_ALL;
+		public const int KEY_DIR_MAX = gameSystem.KEY_DIR_MAX;
+		public const int KEY_ALL_WORK_IDX = gameSystem.KEY_ALL_WORK_IDX;
+		public const int SYS_KEY_BUTTON_ON = gameSystem.SYS_KEY_BUTTON_ON;
+		public const int USER_KEY_BUTTON_MAX = gameSystem.USER_KEY_BUTTON_MAX;
+		public const long _KEY_DIR_SOFT1 = gameSystem._KEY_DIR_SOFT1;
+	}
+}
