@@ -558,7 +558,7 @@ public partial class gameSystem
 	/// 16.16 fixed point: 0x18000 (1.5) times 0x20000 (2.0) gives 0x30000 (3.0). The product is
 	/// done in long so it does not overflow before the shift.
 	/// </summary>
-	private int fixmul(gameSystem.GameLib app, long x, long y)
+	private int mulFX(gameSystem.GameLib app, long x, long y)
 	{
 		return (int)(x * y >> 16);
 	}

@@ -6,7 +6,7 @@ public partial class gameSystem
     /// from scr_idx until one stops or a message starts. mode 1 skips all key handling below.
     /// Returns 1 after the message branch and 0 after running commands.
     /// </summary>
-    private int scr_go_sub(
+    private int scr_go(
         GameLib app,
         int mode)
     {

@@ -1364,8 +1364,8 @@ public partial class gameSystem{
 											if (app.scr_hensu[291+chr0_no] != (short)(app.msg_num[0]))
 											{
 												w1 = app.msg_num[0];
-												map_stop_set( app, app.gchr_x[(int)(w1)], app.gchr_y[(int)(w1)] );
-												scroll_base_pos_get(app, app.gchr_x[(int)(w1)], app.gchr_y[(int)(w1)] );
+												gctrl_map_stop_set( app, app.gchr_x[(int)(w1)], app.gchr_y[(int)(w1)] );
+												gctrl_scroll_base_pos_get(app, app.gchr_x[(int)(w1)], app.gchr_y[(int)(w1)] );
 												app.v2_scr_x[(int)(chr0_no)] = app.scr_x;
 												app.v2_scr_y[(int)(chr0_no)] = app.scr_y;
 												app.v2_mini_scr_x[(int)(chr0_no)] = app.mini_scr_x;

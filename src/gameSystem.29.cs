@@ -600,7 +600,7 @@ public partial class gameSystem
 		int num = this.shared_data.sys_flag_3gs;
 		this.shared_data.sys_flag_3gs = 0;
 		this.shared_data.sys_spc_col_flg = 2;
-		this.kumo_stop = (this.mini_map_wait = 0);
+		this.kumo_stop = (app.mini_map_wait = 0);
 		int num2 = this.map_file_tbl_idx_get (app, map_no, pla_no);
 		int num3;
 		app.map_png_num = (sbyte)num2;

@@ -2010,7 +2010,7 @@ public partial class gameSystem {
 			break;
 		case 42:
 			app.gamPha = KEY_DIR_31;
-			app.proPha = 1;
+			app.proPha = 0;
 			goto case 43;
 		case 43:							//開始デモ
 			// draw_pos_bai_flg is zeroed for the prologue and restored at the end; no branch in

@@ -32,7 +32,7 @@ app.scr_now_y = app.scr_min_y;
 }
 }
 //*** 
-private int gctrl_scroll_base_x_get(gameSystem.GameLib app, int xpos, int siz) {
+private int scroll_base_x_get(gameSystem.GameLib app, int xpos, int siz) {
 int x;
 // Centres an object of width siz in the view. With view 600 and siz 60, xpos 300 gives 30. The max
 // clamp is tested first, so when the range is narrower than the view the min wins.
@@ -46,7 +46,7 @@ x = app.scr_min_x;
 return x;
 }
 //*** 
-private int gctrl_scroll_base_y_get(gameSystem.GameLib app, int ypos, int siz) {
+private int scroll_base_y_get(gameSystem.GameLib app, int ypos, int siz) {
 int y;
 y = ypos - (app.scr_put_dot_size_y - siz) / 2;
 if (y > app.scr_max_y - app.scr_put_dot_size_y) {

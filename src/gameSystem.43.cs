@@ -247,7 +247,7 @@ public partial class gameSystem {
             int width = this.get_str_width(text) + 32;
             int height = 40;
             int posX = (this.screen_width - width) / 2;
-            int posY = this.cock_draw_alpha - 100;
+            int posY = app.cock_draw_alpha - 100;
             // map_name_pos_y records the banner's bottom edge.
             this.map_name_pos_y = posY + height;
             this.fillRectRGB(posX,posY,width,height,-2145378272,-1,1);

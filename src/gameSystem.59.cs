@@ -15,12 +15,7 @@ public partial class gameSystem
 	public const int SYS_KEY_BUTTON_MOVE_END = 1024;
 	public const int USER_KEY_BUTTON_MAX = 64;
 	public GameObject now_act_ply_obj;
-	private short[] btl_mon_atk_efe_dat;
-	private short[][] skill_data_tbl;
-	private sbyte[] dam_move2;
-	private int[] ptn_top_tbl2;
 	private int[] tag_idx;
-	private short[] buki_effect_no_tbl;
 	private void btl_kazu_ani_draw(GameLib app, int idx, int psX, int psY, int keta, int col, int img_no)
 	{
 		int num = 0;

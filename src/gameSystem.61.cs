@@ -430,21 +430,21 @@ public partial class gameSystem
             app.chr_ani_end_req[a, 1] = (sbyte)0; ;
             app.chr_ani_end_req[a, 2] = (sbyte)0; ;
         }
-        for (a = 0; a < KEY_DIR_0 + 6; a++)
+        for (a = 0; a < KEY_DIR_18; a++)
         {
             for (b = 0; b < 5; b++)
             {
                 app.btl_chr_alpha_req[a, b] = -1;
             }
         }
-        for (a = 0; a < KEY_DIR_0 + 6; a++)
+        for (a = 0; a < KEY_DIR_18; a++)
         {
             for (b = 0; b < 7; b++)
             {
                 app.btl_chr_color_req[a, b] = -1;
             }
         }
-        for (a = 0; a < KEY_DIR_0 + 6; a++)
+        for (a = 0; a < KEY_DIR_18; a++)
         {
             for (b = 0; b < 6; b++)
             {

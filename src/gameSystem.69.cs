@@ -984,26 +984,26 @@ public partial class gameSystem {
 				}
 				for (; ang < 0; ang += 360) {
 				}
-				e_pos[0] = pos[0];
-				e_pos[1] = pos[1];
-				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), e_pos);
-				pos[0] = e_pos[0];
-				pos[1] = e_pos[1];
-				e_pos[0] = pos[2];
-				e_pos[1] = pos[3];
-				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), e_pos);
-				pos[2] = e_pos[0];
-				pos[3] = e_pos[1];
-				e_pos[0] = pos[4];
-				e_pos[1] = pos[5];
-				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), e_pos);
-				pos[4] = e_pos[0];
-				pos[5] = e_pos[1];
-				e_pos[0] = pos[6];
-				e_pos[1] = pos[7];
-				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), e_pos);
-				pos[6] = e_pos[0];
-				pos[7] = e_pos[1];
+				gameLibWork.e_pos[0] = pos[0];
+				gameLibWork.e_pos[1] = pos[1];
+				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), gameLibWork.e_pos);
+				pos[0] = gameLibWork.e_pos[0];
+				pos[1] = gameLibWork.e_pos[1];
+				gameLibWork.e_pos[0] = pos[2];
+				gameLibWork.e_pos[1] = pos[3];
+				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), gameLibWork.e_pos);
+				pos[2] = gameLibWork.e_pos[0];
+				pos[3] = gameLibWork.e_pos[1];
+				gameLibWork.e_pos[0] = pos[4];
+				gameLibWork.e_pos[1] = pos[5];
+				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), gameLibWork.e_pos);
+				pos[4] = gameLibWork.e_pos[0];
+				pos[5] = gameLibWork.e_pos[1];
+				gameLibWork.e_pos[0] = pos[6];
+				gameLibWork.e_pos[1] = pos[7];
+				spr_rotate2(ang, x + (w >> 1), y + (h >> 1), gameLibWork.e_pos);
+				pos[6] = gameLibWork.e_pos[0];
+				pos[7] = gameLibWork.e_pos[1];
 			}
 			drawLinePoly(pos[0], pos[1], pos[2], pos[3], z, color, flg);
 			drawLinePoly(pos[2], pos[3], pos[4], pos[5], z, color, flg);

@@ -876,10 +876,10 @@ public partial class gameSystem {
 		// Outside Japan the requested size is drawn 2 smaller and old_font_size keeps the
 		// requested value.
 		if (!japan) {
-			fonty = 3;
+			gameLibWork.fonty = 3;
 			size -= 2;
 		} else {
-			fonty = 2;
+			gameLibWork.fonty = 2;
 		}
 		font_size = size;
 	}

@@ -309,7 +309,7 @@ public partial class gameSystem {
                 select_shop_item(app, app.scr_hensu[301]);
                 return;
             }
-            gctrl_player_main(app);
+            player_main(app);
             if (app.scr_msg_wait != 0) {
                 ply_next_pos_init(app);
             }

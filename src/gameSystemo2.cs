@@ -596,7 +596,7 @@ public partial class gameSystem {
 		for(j = 0; j < 3000; j++) {
 			app.mem_hensu[j] = app.scr_hensu[j] = 0;
 		}
-		data_idx_load(app,app.any_buff,2 + load_no,(2000 + (3000 * 2)));
+		data_idx_load(app,app.any_buff,2 + new int[]{0,1,2,3,5}[load_no],(2000 + (3000 * 2)));
 		data_move_byte2byte(app.scr_flg,app.any_buff,0,0,2000);
 		data_move_byte2short(app.scr_hensu,app.any_buff,0,2000,3000);
 

@@ -1,0 +1,3 @@
+// The type of gameSystem.tkc_net_info, which nothing else uses.
+public class global {
+}
