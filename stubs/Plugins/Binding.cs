@@ -113,10 +113,10 @@ public static class Binding
 	{
 	}
 
-	// -1 would mean the store dialog is still open; this one closes at once.
+	// -1 tells the game that the store dialog has closed; this one closes at once.
 	public static int priritec_point_dialog()
 	{
-		return 0;
+		return -1;
 	}
 
 	public static int user_priritec_point_add_get()

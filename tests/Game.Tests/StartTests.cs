@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The start of the game through its lifecycle: a first start from the notice to the title, and the
+/// pause and resume handling.
+/// </summary>
+public class StartTests
+{
+	static void Run(GameHarness h, Func<bool> done)
+	{
+		for (int i = 0; i < 20000 && !done(); i++)
+		{
+			h.Frames(1);
+			Thread.Sleep(1);
+		}
+		Assert.True(done(), "phase " + h.App.gamPha + ", step " + h.App.gamMod);
+	}
+
+	// A first start: the notice, the consent question (answered "send"), the download into external
+	// storage, then the logo and the title, whose list of five entries lacks the last, the online
+	// shop, because the licence check refuses.
+	[Fact]
+	public void FirstStartGoesThroughNoticeConsentAndDownloadToTheTitle()
+	{
+		using (DownloadServer server = new DownloadServer(Path.Combine(Resources.Folder, "download")))
+		using (GameHarness h = new GameHarness())
+		{
+			string base_url = WWW.BaseOverride;
+			WWW.BaseOverride = server.Address;
+			try
+			{
+				h.Until(() => h.App.gamPha == 79, 300);
+				Run(h, () => Time.time - h.App.time_f >= 3);
+				h.Frames(1);
+				h.Tap(480, 320);
+				h.Until(() => h.App.gamPha == 111 && h.App.genFlg == 2, 60);
+				h.Frames(1);
+				h.Tap(480, 570);
+				Run(h, () => h.App.gamPha == 61 && h.App.gamMod == gameSystem.KEY_DIR_14);
+				Assert.Equal(1, h.App.sys_save[gameSystem.KEY_DIR_SHARP]);
+				Assert.Equal(1, h.App.sys_save[gameSystem.KEY_DIR_MOVE]);
+				h.Frames(1);
+				h.Tap(480, 278);
+				Run(h, () => h.App.gamMod == gameSystem.KEY_DIR_19);
+				h.Frames(1);
+				h.Tap(480, 420);
+				Run(h, () => h.App.gamPha == 7);
+				Assert.Equal(4, h.App.have_item_list_max);
+			}
+			finally
+			{
+				WWW.BaseOverride = base_url;
+			}
+		}
+	}
+
+	// Pausing marks the pause, stamps the suspend time and frees the fonts with the map images;
+	// resuming brings the fonts back before the next frame draws, and the stages end.
+	[Fact]
+	public void PauseFreesTheMapImagesAndResumeReloadsThemBeforeDrawing()
+	{
+		using (GameHarness h = new GameHarness())
+		{
+			h.Until(() => h.App.gamPha == 79, 300);
+			PlayerLoop.Pause(true);
+			Assert.Equal(1, h.App.Pause_flg);
+			Assert.NotEqual(0, h.App.suspendTime);
+			Assert.Null(h.Get<Font[]>("tex_font_res")[0]);
+
+			PlayerLoop.Pause(false);
+			h.Frames(1);
+			Assert.NotNull(h.Get<Font[]>("tex_font_res")[0]);
+			Assert.Equal(0, h.App.Pause_flg);
+			h.Frames(3);
+			Assert.Equal(0, h.Get<int>("map_img_set_cnt"));
+			Assert.Equal(79, h.App.gamPha);
+		}
+	}
+}
