@@ -63,7 +63,7 @@ public partial class gameSystem
 	};
 	// iCade settings rows: use iCade (off/on), confirm button, back button.
 	private sbyte[] icade_opt_idx_cnt = { 2, 1, 1 };
-	private sbyte[] icade_opt_syssave_idx = { 101, 102, 103 };
+	private sbyte[] icade_opt_syssave_idx = { 101, 102, 103, 0 };
 	private sbyte[] icade_opt_typ_tbl = { 0, 1, 1 };
 
 	// Achievements 0..18 of game_center_save (id 0, bit n); the -1 row ends the table.

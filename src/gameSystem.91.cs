@@ -7,17 +7,17 @@ public partial class gameSystem
 		new short[]{ 4, KEY_DIR_16 }, new short[]{ 5, -1 }, new short[]{ 18, -1 }, new short[]{ 11, KEY_DIR_13 },
 		new short[]{ 20, KEY_SENSOR_INIT }, new short[]{ 21, 61 }, new short[]{ 13, KEY_DIR_10 }, new short[]{ 14, KEY_DIR_SC_DN },
 		new short[]{ 19, KEY_DIR_ANA_ALL4 }, new short[]{ 25, 64 }, new short[]{ 26, 65 }, new short[]{ 12, KEY_DIR_31 },
-		new short[]{ 24, 63 }, new short[]{ 8, 3 }, new short[]{ 17, KEY_DIR_SHARP }
+		new short[]{ 24, 63 }, new short[]{ 8, 3 }, new short[]{ 17, KEY_DIR_SHARP }, new short[]{ 28, -1 }
 	};
 	private static string[] opt_name_str = {
 		"ＢＧＭ音量", "効果音音量", "ボイス音量", "音量", "操作方法", "操作パッド", "メニュー位置", "難易度",
 		"エンカウント", "エンカウント表示", "戦闘エフェクト", "戦闘ショートカット", "戦闘メニュー位置", "戦闘メニュー",
-		"ブースト", "動作", "ウィンドウ", "振動", "データ送信"
+		"ブースト", "動作", "ウィンドウ", "振動", "データ送信", "iCade"
 	};
 	private static string[] e_opt_name_str = {
 		"BGM Volume", "SE Volume", "Voice Volume", "Volume", "Controls", "D-Pad", "Menu Placement", "Difficulty",
 		"Encounters", "Encounter Display", "Battle Effects", "Battle Shortcut", "Battle Menu Side", "Battle Menu",
-		"Boost", "Performance", "Windows", "Vibration", "Usage Data"
+		"Boost", "Performance", "Windows", "Vibration", "Usage Data", "iCade"
 	};
 
 	/// <summary>
@@ -374,6 +374,15 @@ public partial class gameSystem
 					else
 					{
 						add_menu(new Delegate(menu_setting_ctrl), new Delegate(menu_setting_draw), new Delegate(menu_setting_ret));
+					}
+				}
+				else if (n == 28)
+				{
+					// The iCade key config returns to the title's options (phase KEY_DIR_5), so only
+					// from there does it open.
+					if (app.title_jump != 0)
+					{
+						app.gamPha = 58;
 					}
 				}
 				else

@@ -1838,7 +1838,7 @@ public static short[,] kakin_item_para = new short[,]{
 };
 
 /// <summary>
-/// 28 rows, index-aligned with e_opt_dat_str, and each row's inner array has the same length in
+/// 29 rows, index-aligned with e_opt_dat_str, and each row's inner array has the same length in
 /// both. Rows 0–2 hold one empty string each. A choice index selects the same setting in either
 /// language only if choices are listed in the same order. Most two-way rows put off at 0, but row
 /// 24 lists 透過する first and row 27 lists サインインする first, with English "On" and "Sign in" at index 0
@@ -1875,6 +1875,7 @@ public static string[][] opt_dat_str = new string[][]{
 			,new string[]{	"記憶しない","記憶する"}
 			,new string[]{	"１","２","３","４","常に最大"}
 			,new string[]{	"サインインする","サインインしない"}
+			,new string[]{	"設定する"}
 
 		};
 /// <summary>
@@ -1912,6 +1913,7 @@ public static string[][] e_opt_dat_str = new string [][]{
 			,new string[]{	"Default","Memory"}
 			,new string[]{	"1","2","3","4","Always maximum"}
 			,new string[]{	"Sign in","Do not sign in"}
+			,new string[]{	"Set"}
 
 		};
 

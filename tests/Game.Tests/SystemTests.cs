@@ -179,6 +179,41 @@ public class SystemTests
 		}
 	}
 
+	// The title options' last row opens the iCade key config; iCade button 11 (L down, V up) on the
+	// confirm row swaps it with the back button, which is saved; cancel returns to the options, and
+	// on the title button 11 now confirms.
+	[Fact]
+	public void TheICadeRowSwapsConfirmAndBackForTheTitle()
+	{
+		using (GameHarness h = Title())
+		{
+			gameSystem.GameLib app = h.App;
+			Until(h, () => app.logo_cnt == -1, () => h.Press(KeyCode.JoystickButton0));
+			Until(h, () => app.itemIdx == 2, () => h.Press(KeyCode.DownArrow));
+			h.Press(KeyCode.JoystickButton0);
+			h.Press(KeyCode.UpArrow);
+			h.Press(KeyCode.JoystickButton0);
+			Assert.Equal(59, app.gamPha);
+			h.Press(KeyCode.DownArrow);
+			h.Press(KeyCode.L);
+			h.Press(KeyCode.V);
+			Assert.Equal(new sbyte[] { 11, 9 }, app.sys_save[102..104]);
+			Assert.Equal(new byte[] { 11, 9 }, File.ReadAllBytes(Record(h, 0))[102..104]);
+			h.Press(KeyCode.Escape);
+			h.Frames(3);
+			Assert.Equal(gameSystem.KEY_DIR_7, app.gamPha);
+			h.Press(KeyCode.Escape);
+			h.Frames(3);
+			Assert.Equal(7, app.gamPha);
+			h.Press(KeyCode.K);
+			h.Press(KeyCode.P);
+			Assert.Equal(7, app.gamPha);
+			h.Press(KeyCode.L);
+			h.Press(KeyCode.V);
+			Assert.Equal(57, app.gamPha);
+		}
+	}
+
 	// "Normal" on the difficulty screen starts a new game: Dion alone with 500 gold, at full
 	// level-1 health, a fighter with his first skill, bound for field 1 place 0.
 	[Fact]
