@@ -3,6 +3,8 @@
 //   <KeyCode name>   press and release a key (Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, ...)
 //   tap X Y          touch the screen at X, Y (pixels from the top-left of the 960 x 640 screen)
 //   wait N           run N frames
+//   pause, resume    the phone pauses the app (OnApplicationPause(true)) or brings it back (false); while
+//                    paused no frames run: wait N lets N frames' time pass, keys and taps do nothing
 // After each command it prints the game phase (app.gamPha) and the text the last frame drew, line by line.
 // Unless UNITY_WWW_BASE names a server, it serves the game's download files itself (DownloadServer.cs).
 using System;
@@ -14,6 +16,7 @@ static class Program
 {
 	const float FrameTime = 1f / 30f;
 	static gameSystem game;
+	static bool paused;
 
 	static void Main()
 	{
@@ -54,6 +57,11 @@ static class Program
 				Input.SetTouches(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended });
 				Run(1);
 			}
+			else if (w[0] == "pause" || w[0] == "resume")
+			{
+				paused = w[0] == "pause";
+				PlayerLoop.Pause(paused);
+			}
 			else if (Enum.TryParse(w[0], true, out KeyCode key))
 			{
 				Input.SetKey(key, true);
@@ -63,7 +71,7 @@ static class Program
 			}
 			else
 			{
-				Console.WriteLine("? commands: <KeyCode name> | tap X Y | wait N");
+				Console.WriteLine("? commands: <KeyCode name> | tap X Y | wait N | pause | resume");
 				continue;
 			}
 			Print();
@@ -71,13 +79,17 @@ static class Program
 		server?.Dispose();
 	}
 
-	// Frames run at the game's rate in real time, so downloads and clocks keep pace with them.
+	// Frames run at the game's rate in real time, so downloads and clocks keep pace with them; a paused
+	// app runs none, but the time passes.
 	static void Run(int frames)
 	{
 		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		for (int i = 0; i < frames && !Application.isQuitRequested; i++)
 		{
-			PlayerLoop.Step(FrameTime);
+			if (!paused)
+			{
+				PlayerLoop.Step(FrameTime);
+			}
 			int ahead = (int)((i + 1) * FrameTime * 1000 - clock.ElapsedMilliseconds);
 			if (ahead > 0)
 			{

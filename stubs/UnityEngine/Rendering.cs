@@ -4,6 +4,7 @@
 // Host-facing API:
 //   Camera.ScreenWidth / Camera.ScreenHeight  screen size in pixels (default 960 x 640);
 //                                             camera.pixelWidth = rect.width * ScreenWidth, likewise height.
+//   GL.lastClear                              the colour and frame of the last GL.Clear.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
@@ -288,8 +289,10 @@ namespace UnityEngine
 
 	public static class GL
 	{
-		/// <summary>Sink: there is no frame buffer to clear.</summary>
-		public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor, float depth) { }
+		/// <summary>There is no frame buffer: the colour and the frame of the last clear are kept for the host.</summary>
+		public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor, float depth) { lastClear = (backgroundColor, Time.frameCount); }
+
+		public static (Color color, int frame) lastClear { get; private set; }
 	}
 }
 

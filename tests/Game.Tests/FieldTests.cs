@@ -14,7 +14,7 @@ public class FieldTests
 
 	// Boots past the logo (which loads the battle models), starts a new game on "normal" and waits
 	// until the first map's script has made its characters; place 1 starts in the forest.
-	static GameHarness NewGame(int place = 0, int flag = 0)
+	internal static GameHarness NewGame(int place = 0, int flag = 0)
 	{
 		GameHarness h = new GameHarness();
 		gameSystem.GameLib app = h.App;
@@ -61,7 +61,7 @@ public class FieldTests
 	}
 
 	// Holds a pad direction until the player has moved cells cells (or cannot move).
-	static void Walk(GameHarness h, KeyCode key, int cells)
+	internal static void Walk(GameHarness h, KeyCode key, int cells)
 	{
 		gameSystem.GameLib app = h.App;
 		int x = app.gchr_x[0], y = app.gchr_y[0];

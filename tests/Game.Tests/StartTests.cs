@@ -58,26 +58,29 @@ public class StartTests
 		}
 	}
 
-	// Pausing marks the pause, stamps the suspend time and frees the fonts with the map images;
-	// resuming brings the fonts back before the next frame draws, and the stages end.
+	// On the field, pausing marks the pause, stamps the suspend time and frees the fonts with the map
+	// images; resuming brings the fonts back before the next frame draws, the map images over the next
+	// stages, and the field goes on.
 	[Fact]
 	public void PauseFreesTheMapImagesAndResumeReloadsThemBeforeDrawing()
 	{
-		using (GameHarness h = new GameHarness())
+		using (GameHarness h = FieldTests.NewGame())
 		{
-			h.Until(() => h.App.gamPha == 79, 300);
 			PlayerLoop.Pause(true);
 			Assert.Equal(1, h.App.Pause_flg);
 			Assert.NotEqual(0, h.App.suspendTime);
 			Assert.Null(h.Get<Font[]>("tex_font_res")[0]);
+			Assert.Equal(0, h.Call("chk_use_image", h.App, gameSystem.KEY_DIR_ANA_ALL));
 
 			PlayerLoop.Pause(false);
 			h.Frames(1);
 			Assert.NotNull(h.Get<Font[]>("tex_font_res")[0]);
 			Assert.Equal(0, h.App.Pause_flg);
-			h.Frames(3);
+			h.Frames(2);
 			Assert.Equal(0, h.Get<int>("map_img_set_cnt"));
-			Assert.Equal(79, h.App.gamPha);
+			Assert.Equal(1, h.Call("chk_use_image", h.App, gameSystem.KEY_DIR_ANA_ALL));
+			FieldTests.Walk(h, KeyCode.LeftArrow, 1);
+			Assert.Equal(60, h.App.gchr_x[0]);
 		}
 	}
 }
