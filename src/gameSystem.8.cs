@@ -27,7 +27,8 @@ public partial class gameSystem {
     }
 
     private short get_atr_data(GameLib app, int x, int y) {
-        return 0;
+        // A cell the route code can't walk on sets every even (blocking) bit.
+        return (short)(route_cel_ok(app, x / 60, y / 60) ? 0 : 85);
     }
 
     private int map_ptn_chk(GameLib app, int x, int y, int size_x, int size_y, int ptn, int mode) {
@@ -542,6 +543,13 @@ public partial class gameSystem {
                                 app.show_item_sel = 0;
                                 app.show_quest_sel = 0;
                                 app.menu_act_time = -10;
+                                chk_fld_menu_enable(app, app.shop_item_list);
+                                dram_roll_init(1, 1, 300, 262, fld_menu_idx_tbl[0], japan ? menu_str_tbl : e_menu_str_tbl, fld_menu_idx_tbl[1], 300, 60, 10, 5, -2, 2);
+                            } else if (app.movKey == 0 && (app.joyTrg & 512) != 0 && app.scr_flg[138] != 0) {
+                                // The map soft key (key 9) opens the world map viewer, which returns to bk_gamPha.
+                                snd_req_sub(app, KEY_DIR_4, 1);
+                                app.bk_gamPha = app.gamPha;
+                                app.gamPha = KEY_DIR_28;
                             } else if (app.movKey == 0 && ((app.joyTrg & _KEY_DIR_SELECT) != 0 || app.magTrg != 0 || app.mag_atk_cnt != 0)) {
                                 p = -1;
                                 if ((app.joyTrg & _KEY_DIR_SELECT) != 0) {

@@ -162,8 +162,8 @@ public partial class gameSystem
 	private static string[] e_retry_str = { "Revive (100 AG2P)", "Retry the battle", "Return to town" };
 
 	// Records screen rows, in the order of its counters (scr_hensu 1097, 1099, 1101, 1103, 1010, 1012, 1009, 1005, 1105).
-	private static string[] rireki_str_tbl = { "歩いた歩数", "戦闘回数", "スキル使用回数", "最大ダメージ", "最大被ダメージ", "最大コンボ数", "最高所持金", "使ったお金", "開けた宝箱" };
-	private static string[] e_rireki_str_tbl = { "Steps", "Battles", "Skills used", "Max damage", "Max damage taken", "Max combo", "Most gold held", "Gold spent", "Chests opened" };
+	private static string[] rireki_str_tbl = { "歩いた歩数", "戦闘回数", "スキル使用回数", "最大ダメージ", "最大被ダメージ", "最大コンボ数", "最大オーバーキル", "使ったお金", "開けた宝箱" };
+	private static string[] e_rireki_str_tbl = { "Steps", "Battles", "Skills used", "Max damage", "Max damage taken", "Max combo", "Max overkill", "Gold spent", "Chests opened" };
 
 	// Help topics: three lines per help_head entry.
 	private static string[] help_head_setumei = {

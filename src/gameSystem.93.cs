@@ -64,10 +64,22 @@ public partial class gameSystem
 
 	/// <summary>
 	/// Runs the message game of each frame. Returns 0 while a shop or the purchase menu covers the
-	/// field (only the cockpit is drawn), otherwise 1.
+	/// field (only the cockpit is drawn), otherwise 1. While a message waits, the field loop leaves
+	/// the field effect (such as the fade-in after a battle) to it, since the message's key waits for
+	/// the effect to end: it runs and ends it as that loop does.
 	/// </summary>
 	private int msg_game_ctrl(GameLib app)
 	{
+		if (app.scr_msg_wait != 0 && app.efe_draw_flg != 0 && (app.efe_draw_flg & 128) == 0) {
+			disp_efe_ctrl(app);
+			if ((app.efe_draw_flg & 128) != 0) {
+				if (app.map_effect_mode == 1) {
+					app.gamPha = KEY_DIR_20;
+				}
+				app.map_effect_mode = 0;
+				app.efe_draw_flg = 0;
+			}
+		}
 		if (app.scr_hensu[276] == 3 && app.scr_hensu[301] != 0) {
 			select_shop_item(app, app.scr_hensu[301]);
 			return 0;

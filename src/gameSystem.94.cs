@@ -116,9 +116,12 @@ public partial class gameSystem
 		case 8:
 		case 9:
 			// The battle branches of the field skill and item lists pick the entry and go on to
-			// target choice (6 or 7); the return key goes back to the commands.
+			// target choice (6 or 7); the return key, shown while a list is open, goes back to the
+			// commands.
+			app.sftKeyChg = 3;
 			if ((app.joyTrg & _KEY_DIR_SOFT1) != 0)
 			{
+				app.sftKeyChg = 0;
 				app.btl_pha = 2;
 				break;
 			}
@@ -132,6 +135,7 @@ public partial class gameSystem
 			}
 			if (app.btl_pha == 6 || app.btl_pha == 7)
 			{
+				app.sftKeyChg = 0;
 				btl_tag_dram_set(app, app.btl_pha - 6);
 				dram_roll_init(1, 1, 450, 262, null, app.btl_dram_draw_name, null, 450, 60, app.btl_dram_idx_max, 5, app.itemIdxSta, 2);
 			}
@@ -353,6 +357,7 @@ public partial class gameSystem
 				break;
 			}
 			snd_req_sub(app, KEY_DIR_4, 1);
+			app.battle_flg = false;
 			app.gamPha = KEY_DIR_ASTER;
 			break;
 		}

@@ -9,14 +9,16 @@ using Xunit;
 public class BattleTests
 {
 	// A new game's party meets encounter group grp the way a field encounter starts a battle
-	// (phase 32), and the battle runs until the first command is asked for.
-	static GameHarness Battle(int grp, int hp = 0)
+	// (phase 32), and the battle runs until the first command is asked for; setup changes the game
+	// before the battle.
+	static GameHarness Battle(int grp, int hp = 0, Action<gameSystem.GameLib> setup = null)
 	{
 		GameHarness h = new GameHarness();
 		gameSystem.GameLib app = h.App;
 		// What the logo, a new game and a map load do before a field encounter.
 		h.Call("btl_chr_material_load");
 		h.Call("game_data_init", app);
+		setup?.Invoke(app);
 		h.Call("btl_wait_jyoken_reset", app);
 		for (int i = 0; i < 6; i++)
 		{
@@ -48,7 +50,7 @@ public class BattleTests
 
 	// Attacks the first enemy listed whenever a command is asked for, taps through the result,
 	// and returns the phases seen until the battle is over.
-	static string Fight(GameHarness h)
+	internal static string Fight(GameHarness h)
 	{
 		gameSystem.GameLib app = h.App;
 		string seen = "";
@@ -95,6 +97,59 @@ public class BattleTests
 			Assert.Contains(",47", seen);
 			Assert.True(app.btl_get_exp > 0);
 			Assert.Equal(before + app.btl_get_exp + app.btl_get_exp_bonus, Exp(h, c));
+			// The field takes the win as it takes a loss or an escape: out of battle.
+			Assert.False(app.battle_flg);
+		}
+	}
+
+	// The boss of the scenario against the party it gives, Dion and Chiffon, on "normal".
+	static GameHarness Boss()
+	{
+		return Battle(61, 0, app =>
+		{
+			app.scr_hensu[270] = 1;
+			app.scr_flg[140] = 1;
+		});
+	}
+
+	[Fact]
+	public void TheBossFallsToAutoBattle()
+	{
+		using (GameHarness h = Boss())
+		{
+			gameSystem.GameLib app = h.App;
+			// Down turns the drum a command at a time, round from attack (3) to auto (6).
+			for (int i = 0; i < 7 && app.itemIdx != 6; i++)
+			{
+				h.Press(KeyCode.DownArrow);
+				h.Frames(8);
+			}
+			Assert.Equal(6, app.itemIdx);
+			TouchUntil(h, CmdX, CmdY, () => app.btl_auto_flg);
+			h.Until(() => app.gamPha == 34 && app.btl_pha == 19, 6000);
+			Assert.False(app.zenmetu_flg);
+		}
+	}
+
+	[Fact]
+	public void TheItemAndSkillListsShowTheReturnKeyWhichLeadsBackToTheCommands()
+	{
+		using (GameHarness h = Boss())
+		{
+			gameSystem.GameLib app = h.App;
+			// The rows over and under attack are items and skills. The back key only returns while
+			// the return key is shown; otherwise it asks to quit the game.
+			foreach (int row in new int[] { -60, 60 })
+			{
+				TouchUntil(h, CmdX, CmdY + row, () => app.btl_pha == (row < 0 ? 9 : 8));
+				h.Frames(1);
+				Assert.Equal(3, app.sftKeyNum);
+				h.Press(KeyCode.Escape);
+				Assert.Equal(0, app.game_end_flg);
+				Assert.Equal(2, app.btl_pha);
+				h.Frames(1);
+				Assert.Equal(0, app.sftKeyNum);
+			}
 		}
 	}
 

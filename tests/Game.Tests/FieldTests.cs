@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The field of a new game: the town (field 1, place 0) and the forest (place 1) of the scenario
-/// scripts mstr_000/mstr_002, walked with the pad and touched as on the phone; then the rules the
+/// The field of a new game: the town (field 1) and the forest (field 2) of the scenario
+/// scripts mstr_000/mstr_002/mstr_003, walked with the pad and touched as on the phone; then the rules the
 /// jobs rest on (script flags, map change, encounters, tap routes).
 /// </summary>
 public class FieldTests
@@ -13,15 +13,15 @@ public class FieldTests
 	const int F_YES = 200, F_BOX = 201, F_BOSS = 202;
 
 	// Boots past the logo (which loads the battle models), starts a new game on "normal" and waits
-	// until the first map's script has made its characters; place 1 starts in the forest.
-	internal static GameHarness NewGame(int place = 0, int flag = 0)
+	// until the first map's script has made its characters; field 2 starts in the forest.
+	internal static GameHarness NewGame(int field = 1, int flag = 0)
 	{
 		GameHarness h = new GameHarness();
 		gameSystem.GameLib app = h.App;
 		h.Until(() => app.gamPha == 79, 300);
 		app.gamPha = 9;
 		h.Until(() => app.gamPha == 53 || app.gamPha == 5, 3000);
-		// Phase 57 asks for the difficulty; "normal" is the middle button. The place is set in the
+		// Phase 57 asks for the difficulty; "normal" is the middle button. The field is set in the
 		// frame the choice is made, before the map load reads it.
 		app.gamPha = 57;
 		h.Frames(2);
@@ -33,7 +33,7 @@ public class FieldTests
 				h.Frames(1);
 			}
 		}
-		app.scr_hensu[300] = (short)place;
+		app.scr_hensu[299] = (short)field;
 		if (flag != 0)
 		{
 			app.scr_flg[flag] = 1;
@@ -81,13 +81,32 @@ public class FieldTests
 		Until(h, () => h.App.scr_hensu[3] == 0 && h.App.scr_flg[36] == 0, () => Touch(h, 480, 320));
 	}
 
+	// Walks up to the villager and answers his question: はい at x 140..440, いいえ at 520..820.
+	static void Answer(GameHarness h, bool yes)
+	{
+		Walk(h, KeyCode.UpArrow, 3);
+		h.Frames(30);
+		Until(h, () => h.App.scr_msg_wait == 2, () => Touch(h, 480, 320));
+		Until(h, () => h.App.scr_msg_wait != 2, () => Touch(h, yes ? 290 : 670, 340));
+		h.Frames(20);
+	}
+
+	// A new game whose party has taken the villager's request: Dion and Chiffon in the town.
+	internal static GameHarness Joined()
+	{
+		GameHarness h = NewGame();
+		Answer(h, true);
+		EndEvent(h);
+		return h;
+	}
+
 	static string Lines(GameHarness h)
 	{
 		return string.Join("|", h.App.scr_msg);
 	}
 
 	[Fact]
-	public void ANewGameStartsInTheTownAndThePadWalksCellByCellUpToTheMapsEdge()
+	public void ANewGameStartsInTheTownAndThePadWalksCellByCellUpToItsWall()
 	{
 		using (GameHarness h = NewGame())
 		{
@@ -98,10 +117,25 @@ public class FieldTests
 			Assert.Equal(300, app.gchr_y[0]);
 			Walk(h, KeyCode.LeftArrow, 1);
 			Assert.Equal(60, app.gchr_x[0]);
-			// Walls of the town do not stop the old walk (get_atr_data, 8.cs); the map's edge does.
+			// Column 0 is the town's wall.
 			Walk(h, KeyCode.LeftArrow, 2);
-			Assert.Equal(0, app.gchr_x[0]);
+			Assert.Equal(60, app.gchr_x[0]);
 			Assert.Equal(300, app.gchr_y[0]);
+		}
+	}
+
+	// The town's script shows the map key and marks the town (map bit 1); the key opens the world
+	// map viewer, and the back key returns to the field.
+	[Fact]
+	public void TheMapKeyOpensTheWorldMapAndTheBackKeyReturnsToTheField()
+	{
+		using (GameHarness h = NewGame())
+		{
+			gameSystem.GameLib app = h.App;
+			Assert.Equal(1, app.scr_flg[138]);
+			Assert.Equal(1, (int)h.Call("sint_bit_get", app, app.scr_hensu, 312, 3, 1));
+			Until(h, () => app.gamPha == 41, () => Touch(h, 905, 140));
+			Until(h, () => app.gamPha == 13, () => { h.Press(KeyCode.Escape); h.Frames(30); });
 		}
 	}
 
@@ -121,19 +155,20 @@ public class FieldTests
 	[Fact]
 	public void TheAnswerToTheVillagerSetsTheFlagHisNextWordsBranchOn()
 	{
-		// The two answer buttons: はい at x 140..440, いいえ at 520..820.
 		foreach (bool yes in new bool[] { true, false })
 		{
 			using (GameHarness h = NewGame())
 			{
-				Walk(h, KeyCode.UpArrow, 3);
-				h.Frames(30);
-				Until(h, () => h.App.scr_msg_wait == 2, () => Touch(h, 480, 320));
-				Until(h, () => h.App.scr_msg_wait != 2, () => Touch(h, yes ? 290 : 670, 340));
-				h.Frames(20);
-				Assert.Equal(yes ? "ありがとう！森へは東の出口から行けるよ。||" : "そうか…また今度頼むよ。||", Lines(h));
+				gameSystem.GameLib app = h.App;
+				Answer(h, yes);
+				Assert.Equal(yes ? "ありがとう！森へは東の出口から行けるよ。|%c(CON=1)シフォンが仲間になった！|" : "そうか…また今度頼むよ。||", Lines(h));
 				EndEvent(h);
-				Assert.Equal(yes ? 1 : 0, h.App.scr_flg[F_YES]);
+				Assert.Equal(yes ? 1 : 0, app.scr_flg[F_YES]);
+				// Yes brings Chiffon into the party, lists the request as quest 111 and moves the
+				// story on to 130, where the strategy menu offers the order of the party.
+				Assert.Equal(yes ? 1 : -1, app.scr_hensu[270]);
+				Assert.Equal(yes ? 1 : 0, app.scr_flg[400 + 111]);
+				Assert.Equal(yes ? 130 : 0, app.scr_hensu[20]);
 				// Talking again: message 2 once the flag is set, the question again otherwise.
 				Walk(h, KeyCode.DownArrow, 1);
 				Walk(h, KeyCode.UpArrow, 1);
@@ -143,33 +178,47 @@ public class FieldTests
 		}
 	}
 
+	// Steps up onto the shopkeeper, takes buy (はい's place) or sell, then row 0 of the list, the
+	// amount drum's middle entry (1) and yes; closing the list hands back to the shopkeeper's message.
+	static void Shop(GameHarness h, bool buy)
+	{
+		gameSystem.GameLib app = h.App;
+		Walk(h, KeyCode.UpArrow, 1);
+		h.Frames(30);
+		Until(h, () => h.App.scr_msg_wait == 2, () => Touch(h, 480, 320));
+		Until(h, () => app.scr_hensu[276] == 3, () => Touch(h, buy ? 290 : 670, 340));
+		Assert.Equal(buy ? 0 : 1, app.shop_mode);
+		Until(h, () => app.shop_sel_flg != 0, () => Touch(h, 250, 140));
+		int drum = 164 + h.Get<int[]>("drag_key_area_ofy")[2] + h.Get<int[]>("drag_btn_select_idx")[2] * 60 + 30;
+		Until(h, () => app.shop_sel_flg >= 11, () => Touch(h, 480, drum));
+		Until(h, () => app.shop_sel_flg > 20, () => Touch(h, 670, 340));
+		Until(h, () => app.shop_sel_flg == 0, () => Touch(h, 480, 320));
+		h.Press(KeyCode.Escape);
+		h.Frames(10);
+		Assert.Equal(0, app.scr_hensu[301]);
+		Assert.Equal("またどうぞ！||", Lines(h));
+		EndEvent(h);
+		Walk(h, KeyCode.DownArrow, 1);
+	}
+
 	[Fact]
-	public void TheShopkeeperOpensTheTownShopWhichSellsForGold()
+	public void TheShopkeeperBuysAndSellsForGold()
 	{
 		using (GameHarness h = NewGame())
 		{
 			gameSystem.GameLib app = h.App;
 			Walk(h, KeyCode.RightArrow, 4);
-			Walk(h, KeyCode.UpArrow, 3);
-			h.Frames(30);
-			Until(h, () => app.scr_hensu[276] == 3, () => Touch(h, 480, 320));
-			Assert.Equal(new short[] { 0, 5, 50, 130 }, app.shop_item_list[0..4]);
-			Assert.Equal(20, app.shop_price_list[0]);
+			Walk(h, KeyCode.UpArrow, 2);
 			int gold = (int)h.Call("sint_get", app, app.scr_hensu, 308);
-			// Row 0, then the amount drum's middle entry (1), then yes.
-			Until(h, () => app.shop_sel_flg != 0, () => Touch(h, 250, 140));
-			int drum = 164 + h.Get<int[]>("drag_key_area_ofy")[2] + h.Get<int[]>("drag_btn_select_idx")[2] * 60 + 30;
-			Until(h, () => app.shop_sel_flg >= 11, () => Touch(h, 480, drum));
-			Until(h, () => app.shop_sel_flg == gameSystem.KEY_DIR_9, () => Touch(h, 670, 340));
+			Shop(h, true);
+			Assert.Equal(new short[] { 0, 5, 50, 130 }, app.shop_item_list[0..4]);
 			Assert.Equal(gold - 20, (int)h.Call("sint_get", app, app.scr_hensu, 308));
 			Assert.Equal(1, app.scr_flg[660 + 0]);
-			// Closing the list hands back to the shopkeeper's message.
-			Until(h, () => app.shop_sel_flg == 0, () => Touch(h, 480, 320));
-			h.Press(KeyCode.Y);
-			h.Frames(10);
-			Assert.Equal(0, app.scr_hensu[301]);
-			Assert.Equal("またどうぞ！||", Lines(h));
-			EndEvent(h);
+			// The sell list holds what the party has, at half the price.
+			Shop(h, false);
+			Assert.Equal(0, app.shop_item_list[0]);
+			Assert.Equal(gold - 20 + 10, (int)h.Call("sint_get", app, app.scr_hensu, 308));
+			Assert.Equal(0, app.scr_flg[660 + 0]);
 		}
 	}
 
@@ -201,63 +250,60 @@ public class FieldTests
 		{
 			gameSystem.GameLib app = h.App;
 			Walk(h, KeyCode.RightArrow, 6);
-			h.Until(() => app.scr_hensu[300] == 1 && app.gamPha == 13 && app.eveChrCnt > 0, 600);
-			Assert.Equal(1, app.scr_hensu[299]);
+			h.Until(() => app.scr_hensu[299] == 2 && app.gamPha == 13 && app.eveChrCnt > 0, 600);
+			Assert.Equal(0, app.scr_hensu[300]);
 			Assert.Equal(10, app.scr_hensu[260]);
+			// Its warp marks the forest for the world map (map bit 10).
+			Assert.Equal(1, (int)h.Call("sint_bit_get", app, app.scr_hensu, 312, 3, 10));
 			Assert.Equal(120, app.gchr_x[0]);
 			Assert.Equal(240, app.gchr_y[0]);
 		}
 	}
 
+	// The party the villager's request gives goes to the forest and beats its monster as a player
+	// would, then the villager's thanks stage the clear save and the ending scrolls to the prompt.
 	[Fact]
-	public void TheForestMonsterStartsTheBossBattleWithoutEscape()
+	public void ThePartyBeatsTheForestMonsterAndTheVillagerLeadsToTheEnding()
 	{
-		using (GameHarness h = NewGame(1))
+		using (GameHarness h = Joined())
 		{
 			gameSystem.GameLib app = h.App;
+			Walk(h, KeyCode.DownArrow, 3);
+			Walk(h, KeyCode.RightArrow, 6);
+			h.Until(() => app.scr_hensu[299] == 2 && app.gamPha == 13 && app.eveChrCnt > 0, 600);
+			h.Frames(60);
 			Walk(h, KeyCode.RightArrow, 1);
 			h.Frames(30);
 			Assert.Equal("グルルル…！||", Lines(h));
-			// The battle is followed only to its last set-up phase.
-			Vector2 p = new Vector2(480, Camera.ScreenHeight - 320);
-			for (int i = 0; i < 8 && app.gamPha == 13; i++)
-			{
-				Input.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
-				h.Frames(2);
-				Input.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Ended });
-				for (int f = 0; f < 12 && app.gamPha == 13; f++)
-				{
-					h.Frames(1);
-				}
-			}
-			Assert.Equal(32, app.gamPha);
-			Assert.Equal(2, app.scr_hensu[276]);
-			h.Until(() => app.gamPha == 77, 600);
-			Assert.Equal(61, app.scr_hensu[317]);
+			Until(h, () => app.gamPha != 13, () => Touch(h, 480, 320));
+			h.Until(() => app.gamPha == 34 && app.btl_pha == 2, 3000);
 			Assert.Equal(26, app.btl_emy_no[0]);
 			Assert.False(app.btl_esc_flg);
-		}
-	}
-
-	[Fact]
-	public void OnceTheBossIsBeatenItIsGoneAndTheVillagerLeadsToTheEnding()
-	{
-		using (GameHarness forest = NewGame(1, F_BOSS))
-		{
-			Assert.Equal(0, forest.App.gchr_flg[1] & 1);
-		}
-		using (GameHarness h = NewGame(0, F_BOSS))
-		{
-			gameSystem.GameLib app = h.App;
+			Assert.Contains(",47", BattleTests.Fight(h));
+			// Back on the field, the message after the battle closes on a touch once the fade-in
+			// is over.
+			h.Until(() => app.gamPha == 13, 300);
+			EndEvent(h);
+			Assert.Equal(1, app.scr_flg[F_BOSS]);
+			Walk(h, KeyCode.LeftArrow, 2);
+			h.Until(() => app.scr_hensu[299] == 1 && app.gamPha == 13 && app.eveChrCnt > 0, 600);
+			h.Frames(60);
+			Walk(h, KeyCode.LeftArrow, 5);
 			Walk(h, KeyCode.UpArrow, 3);
 			h.Frames(30);
-			Assert.Equal("森の魔物を倒してくれたんだね！|本当にありがとう！|", Lines(h));
+			Assert.StartsWith("森の魔物を倒してくれたんだね！|本当にありがとう！", Lines(h));
 			Until(h, () => app.gamPha != 13, () => Touch(h, 480, 320));
 			Assert.Equal(43, app.gamPha);
+			// The thanks staged the clear save with its mark (scr_hensu[90]).
+			Assert.Equal(1, app.mem_hensu[90]);
 			// Holding a touch runs the scroll eight times as fast, up to the clear-save prompt.
 			Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(480, 320), phase = TouchPhase.Began });
 			h.Until(() => app.proPha == 6, 300);
 			h.Until(() => app.gamPha == gameSystem.KEY_DIR_SC_UP, 3000);
+		}
+		using (GameHarness forest = NewGame(2, F_BOSS))
+		{
+			Assert.Equal(0, forest.App.gchr_flg[1] & 1);
 		}
 	}
 
@@ -268,29 +314,29 @@ public class FieldTests
 		{
 			gameSystem.GameLib app = h.App;
 			app.scr_hensu[6] = 6;
-			app.worpMap = 1 * 4 + 1;
+			app.worpMap = 2 * 4;
 			app.efe_wait_pha = 1;
 			h.Call("game_end_chk", app);
 			Assert.Equal(13, app.gamPha);
 			app.efe_wait_pha = 2;
 			h.Call("game_end_chk", app);
 			Assert.Equal(11, app.gamPha);
-			Assert.Equal(1, app.scr_hensu[300]);
+			Assert.Equal(2, app.scr_hensu[299]);
 			Assert.Equal(0, app.scr_hensu[6]);
 			app.scr_hensu[6] = 6;
 			app.worpMap = 207;
 			h.Call("game_end_chk", app);
-			Assert.Equal(1, app.scr_hensu[299]);
-			Assert.Equal(1, app.scr_hensu[300]);
+			Assert.Equal(2, app.scr_hensu[299]);
+			Assert.Equal(0, app.scr_hensu[300]);
 		}
 	}
 
 	[Fact]
 	public void RandomEncountersComeInTheForestButNotInTheTown()
 	{
-		foreach (int place in new int[] { 0, 1 })
+		foreach (int field in new int[] { 1, 2 })
 		{
-			using (GameHarness h = NewGame(place))
+			using (GameHarness h = NewGame(field))
 			{
 				gameSystem.GameLib app = h.App;
 				for (int i = 0; i < 40 && app.gamPha == 13; i++)
@@ -302,8 +348,8 @@ public class FieldTests
 				{
 					h.Frames(1);
 				}
-				Assert.Equal(place == 0, app.gamPha == 13);
-				Assert.Equal(place == 0 ? 0 : 1, app.map_emy_flg);
+				Assert.Equal(field == 1, app.gamPha == 13);
+				Assert.Equal(field == 1 ? 0 : 1, app.map_emy_flg);
 				Assert.Equal(0, app.scr_hensu[317]);
 			}
 		}
