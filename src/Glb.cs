@@ -6,7 +6,7 @@ public static class Glb {
 	public static class Wk {
 		public static gameSystem game_system;
 		public static Camera main_camear;
-		// 1 when the device model contains "nexus": play_movie then skips the movie.
+		// 1 when the device model contains "nexus": play_movie then fills the screen instead of keeping the aspect.
 		public static int mv_nexus_flg;
 		public static int mv_req_flg;
 	}

@@ -222,7 +222,7 @@ public partial class gameSystem
 	}
 
 	/// <summary>
-	/// Replaces each name code %nIL% (one digit each, as scr_go_sub reads it in messages) by name I
+	/// Replaces each name code %nIL% (one digit each, as scr_go reads it in messages) by name I
 	/// cut to L characters, or by the arena team name for I of 8 and up.
 	/// </summary>
 	private string get_pname_chg(GameLib app, string str)

@@ -24,21 +24,18 @@ public class DownloadTests
 	}
 
 
-	// A first start, sent from its consent screen to the external-data check; with corrupt set, the
-	// external storage already holds every file, data03.bin damaged.
-	static GameHarness DataCheck(bool corrupt)
+	// A first start, sent from its consent screen to the external-data check, with the external
+	// storage already holding every file, data03.bin damaged.
+	static GameHarness DataCheck()
 	{
 		GameHarness h = new GameHarness();
 		h.Until(() => h.App.gamPha == 78, 300);
-		if (corrupt)
+		string sd = h.Get<string>("sdcard_path");
+		foreach (string f in Directory.GetFiles(Served))
 		{
-			string sd = h.Get<string>("sdcard_path");
-			foreach (string f in Directory.GetFiles(Served))
-			{
-				File.Copy(f, sd + Path.GetFileName(f));
-			}
-			File.WriteAllBytes(sd + "data03.bin", new byte[] { 1, 2, 3 });
+			File.Copy(f, sd + Path.GetFileName(f));
 		}
+		File.WriteAllBytes(sd + "data03.bin", new byte[] { 1, 2, 3 });
 		h.App.gamPha = 60;
 		return h;
 	}
@@ -48,47 +45,13 @@ public class DownloadTests
 		return (int)h.Call("bdat_get", h.App, h.App.sys_save, gameSystem.KEY_DIR_21, 4);
 	}
 
-	// With nothing in storage, the prompt's first choice (external storage) downloads every file,
-	// each verified against its MD5 file; the completion marker is saved and "Start game" leads to
-	// phase 9.
-	[Fact]
-	public void FirstStartDownloadsAndVerifiesEveryFile()
-	{
-		using (DownloadServer server = new DownloadServer(Served))
-		using (GameHarness h = DataCheck(false))
-		{
-			string base_url = WWW.BaseOverride;
-			WWW.BaseOverride = server.Address;
-			try
-			{
-				Run(h, () => h.App.gamMod == gameSystem.KEY_DIR_14);
-				h.Frames(1);
-				h.Tap(480, 278);
-				Run(h, () => h.App.gamMod == gameSystem.KEY_DIR_19);
-				string sd = h.Get<string>("sdcard_path");
-				foreach (string f in Directory.GetFiles(Served))
-				{
-					Assert.Equal(File.ReadAllBytes(f), File.ReadAllBytes(sd + Path.GetFileName(f)));
-				}
-				Assert.Equal(2, Marker(h));
-				h.Frames(1);
-				h.Tap(480, 420);
-				Assert.Equal(9, h.App.gamPha);
-			}
-			finally
-			{
-				WWW.BaseOverride = base_url;
-			}
-		}
-	}
-
 	// A stored file whose MD5 does not match its _hs.bin is found after the version check and is the
 	// only file fetched again at the re-download prompt; the others are left as they were.
 	[Fact]
 	public void FileWithWrongMd5IsDownloadedAgain()
 	{
 		using (DownloadServer server = new DownloadServer(Served))
-		using (GameHarness h = DataCheck(true))
+		using (GameHarness h = DataCheck())
 		{
 			string base_url = WWW.BaseOverride;
 			WWW.BaseOverride = server.Address;

@@ -21,8 +21,9 @@ public class StartTests
 	}
 
 	// A first start: the notice, the consent question (answered "send"), the download into external
-	// storage, then the logo and the title, whose list of five entries lacks the last, the online
-	// shop, because the licence check refuses.
+	// storage of every file, each verified against its MD5 file, with the completion marker saved,
+	// then the logo and the title, whose list of five entries lacks the last, the online shop,
+	// because the licence check refuses.
 	[Fact]
 	public void FirstStartGoesThroughNoticeConsentAndDownloadToTheTitle()
 	{
@@ -46,6 +47,12 @@ public class StartTests
 				h.Frames(1);
 				h.Tap(480, 278);
 				Run(h, () => h.App.gamMod == gameSystem.KEY_DIR_19);
+				string served = Path.Combine(Resources.Folder, "download"), sd = h.Get<string>("sdcard_path");
+				foreach (string f in Directory.GetFiles(served))
+				{
+					Assert.Equal(File.ReadAllBytes(f), File.ReadAllBytes(sd + Path.GetFileName(f)));
+				}
+				Assert.Equal(2, (int)h.Call("bdat_get", h.App, h.App.sys_save, gameSystem.KEY_DIR_21, 4));
 				h.Frames(1);
 				h.Tap(480, 420);
 				Run(h, () => h.App.gamPha == 7);
