@@ -238,7 +238,7 @@ public partial class gameSystem
 		"クエスト８１", "クエスト８２", "クエスト８３", "クエスト８４", "クエスト８５", "クエスト８６", "クエスト８７", "クエスト８８", "クエスト８９", "クエスト９０",
 		"クエスト９１", "クエスト９２", "クエスト９３", "クエスト９４", "クエスト９５", "クエスト９６", "クエスト９７", "クエスト９８", "クエスト９９", "クエスト１００",
 		"クエスト１０１", "クエスト１０２", "クエスト１０３", "クエスト１０４", "クエスト１０５", "クエスト１０６", "クエスト１０７", "クエスト１０８", "クエスト１０９", "クエスト１１０",
-		"クエスト１１１", "クエスト１１２", "クエスト１１３", "クエスト１１４", "クエスト１１５", "クエスト１１６", "クエスト１１７", "クエスト１１８", "クエスト１１９", "クエスト１２０"
+		"クエスト１１１", "北の森の魔物", "クエスト１１３", "クエスト１１４", "クエスト１１５", "クエスト１１６", "クエスト１１７", "クエスト１１８", "クエスト１１９", "クエスト１２０"
 	};
 	private string[] e_quest_name_tbl = {
 		"Quest 1", "Quest 2", "Quest 3", "Quest 4", "Quest 5", "Quest 6", "Quest 7", "Quest 8", "Quest 9", "Quest 10",
@@ -252,7 +252,7 @@ public partial class gameSystem
 		"Quest 81", "Quest 82", "Quest 83", "Quest 84", "Quest 85", "Quest 86", "Quest 87", "Quest 88", "Quest 89", "Quest 90",
 		"Quest 91", "Quest 92", "Quest 93", "Quest 94", "Quest 95", "Quest 96", "Quest 97", "Quest 98", "Quest 99", "Quest 100",
 		"Quest 101", "Quest 102", "Quest 103", "Quest 104", "Quest 105", "Quest 106", "Quest 107", "Quest 108", "Quest 109", "Quest 110",
-		"Quest 111", "Quest 112", "Quest 113", "Quest 114", "Quest 115", "Quest 116", "Quest 117", "Quest 118", "Quest 119", "Quest 120"
+		"Quest 111", "The Monster of the North Woods", "Quest 113", "Quest 114", "Quest 115", "Quest 116", "Quest 117", "Quest 118", "Quest 119", "Quest 120"
 	};
 	private string[][] quest_setumei_tbl = {
 		new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" },
@@ -277,7 +277,7 @@ public partial class gameSystem
 		new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" },
 		new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" },
 		new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" },
-		new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" },
+		new string[]{ "町の人", "各地" }, new string[]{ "町の村人", "北の森" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" },
 		new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }, new string[]{ "町の人", "各地" }
 	};
 	private string[][] e_quest_setumei_tbl = {
@@ -303,7 +303,7 @@ public partial class gameSystem
 		new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" },
 		new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" },
 		new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" },
-		new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" },
+		new string[]{ "Townsperson", "Various places" }, new string[]{ "Villager of the town", "North woods" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" },
 		new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }, new string[]{ "Townsperson", "Various places" }
 	};
 }
