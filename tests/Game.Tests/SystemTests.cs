@@ -90,7 +90,7 @@ public class SystemTests
 
 	// After the ending, the clear-data prompt opens the save screen: "no" leaves the slot empty,
 	// "yes" writes the staged clear data to the slot, the quick save and the clear record, and the
-	// slot shows the clear mark.
+	// slot shows the clear mark; then the title follows.
 	[Fact]
 	public void TheClearSaveIsAskedForAndWrittenOnlyOnYes()
 	{
@@ -114,6 +114,9 @@ public class SystemTests
 			Assert.Equal(1, app.sav_tmp_dat[0][1]);
 			Assert.StartsWith("◆", app.menu_one_page_data[0]);
 			Assert.Equal(500, app.sav_tmp_dat[0][6]);
+			// The back key asks whether to return to the title; yes does.
+			Until(h, () => app.genCnt != 0, () => h.Press(KeyCode.Escape));
+			Until(h, () => app.gamPha == 7, () => h.Tap(670, 340));
 		}
 	}
 
