@@ -91,10 +91,7 @@ public class MenuTests
 			Open(h, 6);
 			Slot(h, () => File.Exists(mem + "savedata2"));
 			// Confirming the saved note goes back to the slots; right turns the page to slot 2.
-			for (int i = 0; i < 3 && app.sys_menu_pha != gameSystem.KEY_DIR_13; i++)
-			{
-				Press(h, KeyCode.JoystickButton0);
-			}
+			PressUntil(h, KeyCode.JoystickButton0, () => app.sys_menu_pha == gameSystem.KEY_DIR_13);
 			Press(h, KeyCode.RightArrow);
 			h.Frames(20);
 			Slot(h, () => File.Exists(mem + "savedata3"));
