@@ -280,7 +280,7 @@ public partial class gameSystem
 		app.bk_selMax = app.selMax;
 		app.bk_selXlen = app.selXlen;
 		app.bk_selLoopMode = app.selLoopMode;
-		sel_ctrl_init(app, 0, app.selOpt, opt_menu_tbl.Length);
+		sel_ctrl_init(app, 0, app.selOpt, opt_row_max(app));
 		analytics_option_change_chk_start(app);
 		app.menu_title = japan ? "オプション" : "Option";
 		if (app.title_jump == 0)
@@ -303,7 +303,7 @@ public partial class gameSystem
 	{
 		int n;
 		int act = 0;
-		int max = opt_menu_tbl.Length;
+		int max = opt_row_max(app);
 		if (app.menu_act_time == 0 && app.title_menu_end_flg == 0 && (app.selGrp != 0 || app.title_jump != 0))
 		{
 			if ((app.joyCnt & 1225L) == 0L && (app.joyTrg & 0x7f000L) != 0L)
@@ -426,6 +426,14 @@ public partial class gameSystem
 	}
 
 	/// <summary>
+	/// Rows the option list shows: the iCade row (the last) only in the title's options.
+	/// </summary>
+	private static int opt_row_max(GameLib app)
+	{
+		return opt_menu_tbl.Length - ((app.title_jump != 0) ? 0 : 1);
+	}
+
+	/// <summary>
 	/// Steps the value of option row by add, going round: a volume by 10 in 0..100, a choice through
 	/// its opt_dat_str entries. Volumes apply at once; difficulty also sets scr_flg[140].
 	/// </summary>
@@ -462,7 +470,7 @@ public partial class gameSystem
 		snd_on_off_chk(app);
 		menu_title_draw(app, 333, 7);
 		window_draw(app, KEY_DIR_12, 130, 916, 412, USER_KEY_BUTTON_MAX, 11, 100);
-		for (i = 0; i < 7 && app.selOptSta + i < opt_menu_tbl.Length; i++)
+		for (i = 0; i < 7 && app.selOptSta + i < opt_row_max(app); i++)
 		{
 			row = app.selOptSta + i;
 			y = 136 + i * 58;
@@ -495,7 +503,7 @@ public partial class gameSystem
 			drawString_sub(app, "▲", 900, 150, 9);
 			sys_key_req(KEY_DIR_SC_UP, 870, 136, 60, 120, 1, 2);
 		}
-		if (app.selOptSta + 7 < opt_menu_tbl.Length)
+		if (app.selOptSta + 7 < opt_row_max(app))
 		{
 			drawString_sub(app, "▼", 900, 500, 9);
 			sys_key_req(KEY_DIR_SC_DN, 870, 420, 60, 120, 1, 2);

@@ -184,7 +184,7 @@ public class SystemTests
 
 	// The title options' last row opens the iCade key config; iCade button 11 (L down, V up) on the
 	// confirm row swaps it with the back button, which is saved; cancel returns to the options, and
-	// on the title button 11 now confirms.
+	// on the title button 11 now confirms. The game's own options have no iCade row.
 	[Fact]
 	public void TheICadeRowSwapsConfirmAndBackForTheTitle()
 	{
@@ -214,6 +214,22 @@ public class SystemTests
 			h.Press(KeyCode.L);
 			h.Press(KeyCode.V);
 			Assert.Equal(57, app.gamPha);
+			// In the game the options, from the field menu's system entry (5), leave the iCade row
+			// out: up from the first row wraps to データ送信 (row 18).
+			Until(h, () => app.gamPha != 57, () => h.Tap(480, 384));
+			h.Until(() => app.gamPha == 13 && app.eveChrCnt > 0, 600);
+			h.Frames(60);
+			h.Press(KeyCode.Menu);
+			h.Frames(20);
+			for (int i = 0; i < 5; i++)
+			{
+				h.Press(KeyCode.DownArrow);
+				h.Frames(6);
+			}
+			Until(h, () => app.selMnu == gameSystem.KEY_DIR_1, () => h.Press(KeyCode.JoystickButton0));
+			h.Frames(6);
+			h.Press(KeyCode.UpArrow);
+			Assert.Equal(18, app.selOpt);
 		}
 	}
 
