@@ -25,7 +25,7 @@ public class MenuTests
 	}
 
 	// Opens the menu and turns its drum down to entry n (0 equipment .. 9 quit), then confirms.
-	static void Open(GameHarness h, int n)
+	internal static void Open(GameHarness h, int n)
 	{
 		Press(h, KeyCode.Menu);
 		// The drum slides in over ten frames before it takes keys.

@@ -219,13 +219,7 @@ public class SystemTests
 			Until(h, () => app.gamPha != 57, () => h.Tap(480, 384));
 			h.Until(() => app.gamPha == 13 && app.eveChrCnt > 0, 600);
 			h.Frames(60);
-			h.Press(KeyCode.Menu);
-			h.Frames(20);
-			for (int i = 0; i < 5; i++)
-			{
-				h.Press(KeyCode.DownArrow);
-				h.Frames(6);
-			}
+			MenuTests.Open(h, 5);
 			Until(h, () => app.selMnu == gameSystem.KEY_DIR_1, () => h.Press(KeyCode.JoystickButton0));
 			h.Frames(6);
 			h.Press(KeyCode.UpArrow);
