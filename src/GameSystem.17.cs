@@ -536,8 +536,8 @@ public partial class gameSystem {
 
 				ret += get_str_large_num(app,k,1);
 				
-				i = i + n + 1;
-				lenc = i;
+				i = i + n;
+				lenc = i + 1;
 			}
 		}
 		if(lenc < len)
