@@ -721,7 +721,7 @@ public partial class gameSystem
 			chr = app.mov_yuka_chk_chr[i];
 			if (chr != 200)
 			{
-				if (i != app.plyIdx || (app.scr_hensu[304] == 0 && app.scr_hensu[1109] == 0))
+				if (chr != app.plyIdx || (app.scr_hensu[304] == 0 && app.scr_hensu[1109] == 0))
 				{
 					if (app.gchr_object_x[chr] == app.gchr_x[chr] && app.gchr_object_y[chr] == app.gchr_y[chr])
 					{
