@@ -752,7 +752,7 @@ public partial class gameSystem : MonoBehaviour
 
 		for( i = start; i < end; i++ )
 		{
-			if( app.btl_chr_hp[i] > 0 && ( app.btl_chr_stat[i] & stat_mask ) == 0 && i >= app.btl_ply_max )
+			if( app.btl_chr_hp[i] > 0 && ( app.btl_chr_stat[i] & stat_mask ) == 0 && ( chr_idx < 0 || i >= app.btl_ply_max ) )
 			{
 				cnt++;
 			}
