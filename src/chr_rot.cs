@@ -78,7 +78,7 @@ public class chr_rot : MonoBehaviour
 						fset_flg[i] = true;
 					}
 
-					float lerp = (act_time - r_dat[i].wait)/r_dat[i].time;
+					float lerp = r_dat[i].time != 0 ? (act_time - r_dat[i].wait)/r_dat[i].time : 1.0f;
 						
 						if (lerp >= 1.0f)
 						{
@@ -107,6 +107,7 @@ public class chr_rot : MonoBehaviour
 					{
 						body_pos_get_flg = true;
 						kp_qua = kp_act_obj.transform.rotation;
+						kp_pos = kp_act_obj.transform.position;
 					}
 					// When time > 0, the rotation is reset to kp_qua every frame and then turned
 					// by angle * lerp. The result is therefore absolute: angle 90 at lerp 0.5
@@ -126,6 +127,7 @@ public class chr_rot : MonoBehaviour
 							tmp_ang = r_dat[i].angle * lerp;
 						}
 						kp_act_obj.transform.rotation = kp_qua;
+						kp_act_obj.transform.position = kp_pos;
 						
 					}
 					//本来はこれはまとめたくないですけどね
