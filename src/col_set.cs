@@ -54,7 +54,7 @@ public class col_set : MonoBehaviour
 			if (c_set[i].wait <= act_time && end_flg[i] == false)
 			{
 
-				lerp = (act_time - c_set[i].wait)/c_set[i].time;
+				lerp = c_set[i].time != 0 ? (act_time - c_set[i].wait)/c_set[i].time : 1.0f;
 				if (lerp >= 1.0f)
 				{
 					lerp = 1.0f;
@@ -67,6 +67,7 @@ public class col_set : MonoBehaviour
 					for (max2 = 0;max2 < max;max2++)
 					{
 						int goto_flg = 0;
+						string prop_name = "_TintColor";
 						if (ren[l].materials[max2].HasProperty("_TintColor"))
 						{
 							col = ren[l].materials[max2].GetColor("_TintColor");
@@ -74,6 +75,7 @@ public class col_set : MonoBehaviour
 						if (ren[l].materials[max2].HasProperty("_Color"))
 						{
 							col = ren[l].materials[max2].GetColor("_Color");
+							prop_name = "_Color";
 						}else
 						{
 							goto_flg = 1;
@@ -87,9 +89,8 @@ public class col_set : MonoBehaviour
 								kp_col[i][l][max2] = col;
 							}
 							// The 0 to 255 values are divided by 255, e.g. 128 gives about 0.502.
-							// The write always goes to _TintColor, even when the colour was read
-							// from _Color.
-							ren[l].materials[max2].SetColor("_TintColor",Color.Lerp(kp_col[i][l][max2],new Color((float)c_set[i].r/255.0f,(float)c_set[i].g/255.0f,(float)c_set[i].b/255.0f,(float)c_set[i].a/255),lerp));
+							// The write goes to the same property the colour was read from.
+							ren[l].materials[max2].SetColor(prop_name,Color.Lerp(kp_col[i][l][max2],new Color((float)c_set[i].r/255.0f,(float)c_set[i].g/255.0f,(float)c_set[i].b/255.0f,(float)c_set[i].a/255),lerp));
 						}
 					}
 				}
