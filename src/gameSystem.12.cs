@@ -532,7 +532,7 @@ public partial class gameSystem
 									if ((app.scr_hensu[864 + c] & ((1 << 9) | (1 << 10) | (1 << 11) | (1 << 12) | (1 << 13))) != 0)
 									{
 										int spr;
-										app.scr_hensu[864 + c] &= (sbyte) (spr = 32768);
+										app.scr_hensu[864 + c] &= unchecked((short) (spr = 32768));
 										app.cptDrw |= (1 << 1);
 										snd_req_sub(app, KEY_DIR_15, 1);
 										mcnt = 1;
