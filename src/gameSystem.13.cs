@@ -23,6 +23,7 @@ ktemp_num = num;
 // With flg 1 and number 0, the item number comes from scr_hensu[302], which is cleared here.
 if( flg == 1 && num == 0 ){
 	num = app.scr_hensu[302];
+	ktemp_num = num;
 	app.scr_hensu[302] = 0;
 }
 // Item numbers from 232 up are counted in the block at scr_flg[600] and the rest at scr_flg[660].
@@ -392,7 +393,7 @@ case 12:
 	sabun = (int)((app.efe_para_fix[1] * idx) / 4096.0f);
 	tmp = (int)((app.efe_para_fix[3] * idx) / 4096.0f);
 	_fillRect(x, y, width, (int)((app.efe_para_fix[0] * idx) / 4096.0f));
-	_fillRect(x, height - sabun, width, sabun);
+	_fillRect(x, y + height - sabun, width, sabun);
 	_fillRect(x, y, (int)((app.efe_para_fix[2] * idx) / 4096.0f), height);
 	_fillRect(x + (width - tmp), y, tmp, height);
 	break;

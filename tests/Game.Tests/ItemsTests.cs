@@ -54,6 +54,23 @@ public class ItemsTests
 		}
 	}
 
+	// A script that gives item number 0 gives the item its variable 302 names: that item is
+	// counted, listed and named in the message.
+	[Fact]
+	public void AGiftOfTheItemInVariable302CountsListsAndNamesThatItem()
+	{
+		using (GameHarness h = new GameHarness())
+		{
+			gameSystem.GameLib app = Party(h);
+			app.scr_hensu[302] = 5;
+			app.item_chk_cnt = 1;
+			h.Call("item_chk", app, 0, 1);
+			Assert.Equal(1, app.scr_flg[665]);
+			Assert.Equal(5, app.scr_hensu[1158 + app.scr_hensu[1157] - 1]);
+			Assert.Equal(gameSystem.item_nam_tbl[5], app.code_put_work_str[0]);
+		}
+	}
+
 	[Fact]
 	public void HealItemOnAFullMemberIsKept()
 	{
