@@ -943,7 +943,7 @@ public partial class gameSystem
 
 				// For items of type 29-34 a single stat total is shown instead of the HP/EP
 				// gauges.
-				if ((app.mnuFlg & 128) != 0 && item_dat_tbl[app.use_item_num][2] >= 29 && item_dat_tbl[app.use_item_num][2] < 36)
+				if ((app.mnuFlg & 128) != 0 && item_dat_tbl[app.use_item_num][2] >= 29 && item_dat_tbl[app.use_item_num][2] < 35)
 				{
 					setFont(0, 18);
 
