@@ -615,14 +615,14 @@ public partial class gameSystem {
 	}
 	private void have_item_list_reset(GameLib app) {
 		int i, j, k;
-		short[] d = new short[268];
+		short[] d = new short[app.scr_hensu[1157]];
 
 		j = 0;
 		// 所持している道具品をカウント
 		for (i = 0; i < app.scr_hensu[1157]; i++) {
-			// Numbers below 50 are equipment flags, and the rest map back to tool flags by
+			// Numbers below 232 are equipment flags, and the rest map back to tool flags by
 			// subtracting 232. Unowned entries are squeezed out in order.
-			if (app.scr_hensu[1158 + i] < 50) {
+			if (app.scr_hensu[1158 + i] < 232) {
 				k = app.scr_flg[660 + app.scr_hensu[1158 + i]];
 			} else {
 				k = app.scr_flg[600 + (app.scr_hensu[1158 + i] - 232)];
