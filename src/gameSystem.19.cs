@@ -165,6 +165,9 @@ public partial class gameSystem {
 	void map_item_max_add(GameLib app,int tbox_pla_no,int tbox_idx){
 		// Four slots keyed by place number, 0 marking a free slot. -1 stands for the current
 		// place, scr_hensu[260]. With all slots held by other places nothing is counted.
+		if(tbox_pla_no == -1){
+			tbox_pla_no = app.scr_hensu[260];
+		}
 		for(int a = 0;a < 4;a ++){
 			if(app.map_item_max_keep_tbl[a][0] == 0 ||
 			   app.map_item_max_keep_tbl[a][0] == tbox_pla_no ||
@@ -681,7 +684,7 @@ public partial class gameSystem {
 							// 14, or the object table for any other value.
 							wx = get_byte_code(app,d + 3);
 							wx >>= 4;
-							if(cnt != 0 || wx == 13 || wx == 14){
+							{
 								switch(wx){
 									case 13:
 										app.makWorpIdx[app.makWorpCnt] = 
@@ -1050,6 +1053,7 @@ public partial class gameSystem {
 			if(start >= 0){
 				i = 1;
 				j = 0;
+				s.Length = 0;
 				do{
 					num = get_scr_code(app,start + i,0);
 					if(num >= 0x30 && num <= 0x39){
