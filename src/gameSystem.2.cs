@@ -678,13 +678,13 @@ public partial class gameSystem
 			step = 1;
 		}
 		int pos = 0;
-		while (y1 < end_y - step)
+		while (y1 < end_y)
 		{
 			int r = r1 + (r2 - r1) * pos / (sy - 1);
 			int g = g1 + (g2 - g1) * pos / (sy - 1);
 			int b = b1 + (b2 - b1) * pos / (sy - 1);
 			this.__setColor(app, (r << 16) + (g << 8) + b);
-			this._fillRect(x1, y1, sx, step);
+			this._fillRect(x1, y1, sx, System.Math.Min(step, end_y - y1));
 			pos += step;
 			y1 += step;
 		}
