@@ -207,10 +207,11 @@ public partial class gameSystem
                                         // 10 (e.g. "090" gives 9), then capped at KEY_DIR_18. A
                                         // kaiwa_time of 270 or more then counts as confirming the
                                         // choice.
-                                        app.kaiwa_time_add = (sbyte)int.Parse(this.sjis_to_unicode(app.scr_data, (int)app.scr_msg_idx + 1, 3));
-                                        app.kaiwa_time_add /= (sbyte)10;
-                                        if ((int)app.kaiwa_time_add > KEY_DIR_18)
-                                            app.kaiwa_time_add = (sbyte)KEY_DIR_18;
+                                        var timeAdd = int.Parse(this.sjis_to_unicode(app.scr_data, (int)app.scr_msg_idx + 1, 3));
+                                        timeAdd /= 10;
+                                        if (timeAdd > KEY_DIR_18)
+                                            timeAdd = KEY_DIR_18;
+                                        app.kaiwa_time_add = (sbyte)timeAdd;
                                         app.scr_msg_idx += (short)4;
                                     }
                                     else if (next == 83)
