@@ -475,7 +475,7 @@ public partial class gameSystem{
 									{
 										ii = i;
 										if (ii > 3)
-											ii %= 3;
+											ii = (ii - 4) % 3;
 										app.face_type[ii] = 0;
 										app.mouth_type[ii] = 0;
 										app.tere_type[ii] = 0;
