@@ -23,7 +23,7 @@ public partial class gameSystem {
 			}
 			// With rmax 1 the only draw is 0, so excluding 0 would loop forever; the exclusion is
 			// moved to -1 instead.
-			if( rmax == 1 && rnot == 0 ) {
+			if( rmax == 1 && ( rnot == 0 || rnot == -2 ) ) {
 				rnot = -1;
 			}
 			

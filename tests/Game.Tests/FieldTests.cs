@@ -201,6 +201,19 @@ public class FieldTests
 		Walk(h, KeyCode.DownArrow, 1);
 	}
 
+	// A script's random draw that must differ from the value held, from one possible value, keeps
+	// that value instead of drawing forever.
+	[Fact]
+	public void ARandomDrawFromOneValueEndsWhenItMustDifferFromTheValueHeld()
+	{
+		using (GameHarness h = new GameHarness())
+		{
+			h.App.scr_flg[10] = 0;
+			Assert.True(System.Threading.Tasks.Task.Run(() => h.Call("flg_hen_rnd_set", h.App, 0, 10, 1, -2)).Wait(5000));
+			Assert.Equal(0, h.App.scr_flg[10]);
+		}
+	}
+
 	[Fact]
 	public void TheShopkeeperBuysAndSellsForGold()
 	{
