@@ -125,7 +125,7 @@ public partial class gameSystem
                 m = app.scr_hensu[269 + k];
                 if (m != -1)
                 {
-                    w = chr_para_get(app, m, 8) - sint_get2(app, app.scr_hensu, 394 + m, 1115 + m);
+                    w = (sint_get2(app, app.scr_hensu, 394 + m, 1115 + m) > 0) ? chr_para_get(app, m, 8) - sint_get2(app, app.scr_hensu, 394 + m, 1115 + m) : 0;
                     j += w;
                     if (w != 0 && n < 0)
                         n = m;
