@@ -120,7 +120,7 @@ dist_x = scr_step - app.add_scr_x_work;
 if (tmp_x < 0) {
 dist_x = dist_x * (-1);
 }
-app.scr_x += dist_x + app.add_scr_y_work;
+app.scr_x += dist_x + app.add_scr_x_work;
 }
 if (((dist_y + app.add_scr_y_work) <= scr_step)) {
 app.scr_y = app.scr_now_y + app.add_scr_y;
@@ -526,7 +526,7 @@ obj_y = app.scr_hensu[(int)(1444)] * 60;
 obj_ofs_x = obj_x - app.scr_x;
 obj_ofs_y = obj_y - app.scr_y;
 // The target is drawn even when partly past the left or top edge.
-if ((((obj_ofs_x + 60 / app.mini_map_zoom) > 0) && (obj_ofs_x < app.scr_put_dot_size_x)) && (((obj_ofs_y + 60 / app.mini_map_zoom) > 0) && (obj_ofs_y < app.scr_put_dot_size_y))) {
+if ((((obj_ofs_x + 60) > 0) && (obj_ofs_x < app.scr_put_dot_size_x)) && (((obj_ofs_y + 60) > 0) && (obj_ofs_y < app.scr_put_dot_size_y))) {
 mark_x = x + obj_ofs_x / app.mini_map_zoom;
 mark_y = y + obj_ofs_y / app.mini_map_zoom;
 mini_map_obj_pos_draw(app, mark_x, mark_y, 60 / app.mini_map_zoom);
