@@ -69,6 +69,7 @@ public partial class gameSystem
 				speed = 0;
 			}
 			code = app.gchr_old_move[num];
+			origCode = code;
 		}
 		app.gchr_spd[num] = (short)speed;
 		app.gchr_move_muki[num] = (sbyte)((int)code & 15);
