@@ -537,7 +537,7 @@ public partial class gameSystem
                 // This reset keeps a warp index left from an earlier search from marking the hit
                 // as kind 2.
                 app.worp_ret = -1;
-                if ((mode == 0) || ((app.map_data[g][h] & 4095 & 8192) != 0))
+                if ((mode == 0) || ((app.map_data[g][h] & 8192) != 0))
                 {
                     e = gctrl_chr_idx_search(app, num, (short)c, (short)d, 128 | htb | mode);
                     if (e != -1)
