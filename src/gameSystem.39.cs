@@ -572,11 +572,11 @@ public partial class gameSystem
 			{
 				if (app.gchr_y[chr] < app.sikake_chk_y[idx])
 				{
-					app.gchr_y[chr] = app.gchr_object_y[chr]++;
+					app.gchr_y[chr] = ++app.gchr_object_y[chr];
 				}
 				else
 				{
-					app.gchr_y[chr] = app.gchr_object_y[chr]--;
+					app.gchr_y[chr] = --app.gchr_object_y[chr];
 				}
 			}
 		}
