@@ -141,7 +141,7 @@ public partial class gameSystem{
 					num3 = (int)app.scr_ofs_y - app.scr_y % app.map_cel_size + (int)app.map_write_ofy;
 					if (num2 > 0)
 					{
-						this._fillRect(0, num3, num2, 240);
+						this._fillRect(0, num3, num2, 640);
 					}
 				}
 			}
@@ -543,7 +543,7 @@ public partial class gameSystem{
 		}
 		else
 		{
-			this.IdrawImageNumCut(app.all_idx[ptn], cx, cy, (int)app.all_ptn[num], (int)app.all_ptn[num + 1], cwh, cht);
+			this.IdrawImageNumCut(app.all_idx[ptn], cx, cy, (int)app.all_ptn[num] + (cx - x), (int)app.all_ptn[num + 1] + (cy - y), cwh, cht);
 		}
 	}
 	private void draw_ptn_center(GameLib app, int ptn, int x, int y, int scalex, int scaley, int alpha, int rgb_alpha)
@@ -916,12 +916,12 @@ public partial class gameSystem{
 	}
 	private long sint_get2(GameLib app, short[] sdat, int idx, int idx2, int idx3, int idx4)
 	{
-		long num = (long)(sdat[idx] & 65535) | (long)((int)(sdat[idx2] & 65535) << gameSystem.KEY_DIR_4) | ((long)sdat[idx3] & 65535L) | (long)((int)(sdat[idx4] & 65535) << gameSystem.KEY_DIR_4);
+		long num = (long)(sdat[idx] & 65535) | ((long)sdat[idx2] & 65535L) << gameSystem.KEY_DIR_4 | ((long)sdat[idx3] & 65535L) << gameSystem.KEY_DIR_20 | ((long)sdat[idx4] & 65535L) << (int)gameSystem.KEY_DIR_SHARP;
 		return num;
 	}
 	private long sint_get2(GameLib app, short[] sdat, int idx, int idx2, int idx3)
 	{
-		long num = (long)(sdat[idx] & 65535) | (long)((int)(sdat[idx2] & 65535) << gameSystem.KEY_DIR_4) | ((long)sdat[idx3] & 65535L);
+		long num = (long)(sdat[idx] & 65535) | ((long)sdat[idx2] & 65535L) << gameSystem.KEY_DIR_4 | ((long)sdat[idx3] & 65535L) << gameSystem.KEY_DIR_20;
 		return num;
 	}
 	private int sint_get2(GameLib app, short[] sdat, int idx, int idx2)
@@ -953,7 +953,7 @@ public partial class gameSystem{
 	}
 	private void sint_add2(GameLib app, short[] sdat, int idx, int idx2, int idx3, int idx4, int add)
 	{
-		long num = (long)(sdat[idx] & 65535) | (long)((int)(sdat[idx2] & 65535) << gameSystem.KEY_DIR_4) | ((long)sdat[idx3] & 65535L) | (long)((int)(sdat[idx4] & 65535) << gameSystem.KEY_DIR_4);
+		long num = (long)(sdat[idx] & 65535) | ((long)sdat[idx2] & 65535L) << gameSystem.KEY_DIR_4 | ((long)sdat[idx3] & 65535L) << gameSystem.KEY_DIR_20 | ((long)sdat[idx4] & 65535L) << (int)gameSystem.KEY_DIR_SHARP;
 		num += (long)add;
 		sdat[idx] = (short)(num & 65535L);
 		sdat[idx2] = (short)(num >> gameSystem.KEY_DIR_4 & 65535L);
@@ -962,7 +962,7 @@ public partial class gameSystem{
 	}
 	private void sint_add2(GameLib app, short[] sdat, int idx, int idx2, int idx3, int add)
 	{
-		long num = (long)(sdat[idx] & 65535) | (long)((int)(sdat[idx2] & 65535) << gameSystem.KEY_DIR_4) | ((long)sdat[idx3] & 65535L);
+		long num = (long)(sdat[idx] & 65535) | ((long)sdat[idx2] & 65535L) << gameSystem.KEY_DIR_4 | ((long)sdat[idx3] & 65535L) << gameSystem.KEY_DIR_20;
 		num += (long)add;
 		sdat[idx] = (short)(num & 65535L);
 		sdat[idx2] = (short)(num >> gameSystem.KEY_DIR_4 & 65535L);
@@ -977,7 +977,7 @@ public partial class gameSystem{
 	}
 	private long sint_cmp2(GameLib app, short[] sdat, int idx, int idx2, int idx3, int idx4, long chk)
 	{
-		long num = (long)(sdat[idx] & 65535) | (long)((int)(sdat[idx2] & 65535) << gameSystem.KEY_DIR_4) | ((long)sdat[idx3] & 65535L) | (long)((int)(sdat[idx4] & 65535) << gameSystem.KEY_DIR_4);
+		long num = (long)(sdat[idx] & 65535) | ((long)sdat[idx2] & 65535L) << gameSystem.KEY_DIR_4 | ((long)sdat[idx3] & 65535L) << gameSystem.KEY_DIR_20 | ((long)sdat[idx4] & 65535L) << (int)gameSystem.KEY_DIR_SHARP;
 		num -= chk;
 		return num;
 	}
