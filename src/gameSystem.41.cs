@@ -143,6 +143,7 @@ public partial class gameSystem{
 			if (soubi_status_chk(app, app.plyIdx, 0xD000) == 0)
 			{
 				work = 0;
+				app.spike_time = work;
 			}
 			else
 			{
