@@ -272,10 +272,10 @@ public partial class gameSystem{
 								// Touch keys map to visible rows offset by the page start.
 								// Touching the row already under the cursor confirms it.
 								i = get_sc_key_idx(app.joyTrg & 1044480L) + app.menu_idx_start;
-								if (app.menu_csr != i) {
+								if (app.menu_csr != i && i < app.mnuMax) {
 									snd_req_sub(app, KEY_DIR_3, 1);
 									app.menu_csr = i;
-								} else {
+								} else if (app.menu_csr == i) {
 									decide = 1;
 								}
 							}
@@ -464,10 +464,10 @@ public partial class gameSystem{
 					// The key index from get_sc_key_idx is shifted down by 4 and offset by the
 					// page start.
 					i = app.menu_idx_start + get_sc_key_idx(app.joyTrg & 983040L) - 4;
-					if (app.menu_csr != i) {
+					if (app.menu_csr != i && i < max) {
 						app.menu_csr = i;
 						snd_req_sub(app, KEY_DIR_3, 1);
-					} else {
+					} else if (app.menu_csr == i) {
 						decide = 1;
 					}
 				}

@@ -49,11 +49,11 @@ public partial class gameSystem {
 						// A tap picks a slot on the current page. Tapping the item that is already
 						// selected counts as a select press.
 						local2 = get_sc_key_idx(app.joyTrg & 1044480) + app.itemIdxSta;
-						if (app.itemIdx != local2) {
+						if (app.itemIdx != local2 && local2 < app.have_item_list_max) {
 							snd_req_sub(app, KEY_DIR_3, 1);
 							app.itemIdx = local2;
 						}
-						else {
+						else if (app.itemIdx == local2) {
 							local6 = 1;
 						}
 					}

@@ -417,12 +417,12 @@ private void menu_stat_skill_ctrl(GameLib app)
         {
         	set = get_sc_key_idx(app.joyTrg & 0xff<<12) + app.itemIdxSta;
         	
-        	if (app.itemIdx != set)
+        	if (app.itemIdx != set && set < app.have_item_list_max)
         	{
 				snd_req_sub(app, KEY_DIR_3, 1);
 				app.itemIdx = set;
 			}
-			else
+			else if (app.itemIdx == set)
 				git_sc_flg = 1;
         }
         
@@ -584,6 +584,8 @@ private void menu_tactics_init(GameLib app)
     // Entry 0 is the collective setting. Entries 1 to player_max are the party slots.
     sel_ctrl_sub_init(app, 0, app.selSys, app.player_max+1, 1, 1);
     
+    app.itemIdx = 0;
+    app.itemIdxSta = 0;
     app.have_item_list_max = 0;
     // There are eleven tactics, 0 to 10. Each has a three-line entry (name, description, ratings)
     // in str and e_str.

@@ -485,10 +485,10 @@ public partial class gameSystem {
                 // Touch rows are relative to the page, so the page start is added to get the list
                 // index. A second tap on the same row confirms it.
                 a = get_sc_key_idx(app.joyTrg & 1044480L) + app.itemIdxSta;
-                if (app.itemIdx != a) {
+                if (app.itemIdx != a && a < app.have_item_list_max) {
                     snd_req_sub(app, 15, 1);
                     app.itemIdx = a;
-                } else {
+                } else if (app.itemIdx == a) {
                     c = 1;
                 }
             }

@@ -634,12 +634,12 @@ public partial class gameSystem {
 				if( ( ( app.joyCnt & 1225 ) == 0 ) && ( ( app.joyTrg & 0xff000 ) != 0 ) )
 				{
 					a = get_sc_key_idx( app.joyTrg & 0xff000 ) + app.itemIdxSta;
-					if( app.itemIdx != a )
+					if( app.itemIdx != a && a < app.have_item_list_max )
 					{
 						snd_req_sub( app, (int) KEY_DIR_3, (int) 1 );
 						app.itemIdx = (short) a;
 					}
-					else
+					else if( app.itemIdx == a )
 					{
 						d = 1;
 					}
