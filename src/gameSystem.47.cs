@@ -318,7 +318,7 @@ public partial class gameSystem {
         } else {
             drawString_sub(app, "DEF", x + 210 + 312, y + 71, 8);
         }
-        c = app.scr_hensu[490 + chr] + app.scr_hensu[570 + chr] + app.scr_hensu[944 + chr];
+        c = app.scr_hensu[490 + chr] + app.scr_hensu[570 + chr] + app.scr_hensu[944 + chr] + app.scr_hensu[976 + chr];
         if (app.scr_hensu[522 + chr] >= 130) {
             c += amr_def_tbl[app.scr_hensu[522 + chr] - 130];
         }
