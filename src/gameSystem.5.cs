@@ -8,7 +8,7 @@ public partial class gameSystem  {
 		long chk)
 	{
 		long a;
-		a = (long)((sdat[idx]) & 65535) | (long)(((sdat[idx2]) & 65535) << 16) | (long)((sdat[idx3]) & 65535);
+		a = (long)((sdat[idx]) & 65535) | (((long)((sdat[idx2]) & 65535)) << 16) | (((long)((sdat[idx3]) & 65535)) << 32);
 		a -= chk;
 		return a;
 	}
