@@ -260,7 +260,7 @@ public partial class gameSystem
 					}
 					else
 					{
-						if(app.gcam_angle > 9450f)
+						if(app.gcam_angle > 45f)
 						{
 							app.gcam_angle_add = - 0.02f;
 						}
