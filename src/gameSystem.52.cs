@@ -34,13 +34,13 @@ public partial class gameSystem
 					{
 						if((app.btl_chr_flg[i] & 0x01080000) == 0)
 						{
-							g3d_col_set_chr(app,app.btl_act_que_tbl[0],app.btl_chr_col[app.btl_act_que_tbl[0],0],
-													app.btl_chr_col[app.btl_act_que_tbl[0],1],1.0f,1.0f,0);
+							g3d_col_set_chr(app,i,app.btl_chr_col[i,0],
+													app.btl_chr_col[i,1],1.0f,1.0f,0);
 						}
 						else
 						{
-							g3d_col_set_chr(app,app.btl_act_que_tbl[0],app.btl_chr_col[app.btl_act_que_tbl[0],0],
-													app.btl_chr_col[app.btl_act_que_tbl[0],1],0.0f,1.0f,0);
+							g3d_col_set_chr(app,i,app.btl_chr_col[i,0],
+													app.btl_chr_col[i,1],0.0f,1.0f,0);
 						}
 						// The 0.65 factor on btl_chr_pos matches the one in
 						// btl_cam_alpha_tra_reset and btl_chr_fbx_road, so change them together.
