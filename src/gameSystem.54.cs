@@ -123,7 +123,7 @@ public partial class gameSystem
 				if (num != -1)
 				{
 					num2 = num;
-					if (hp_heel_item_tbl[j] < 10)
+					if (sp_heel_item_tbl[j] < 10)
 					{
 						if (num4 <= item_effect_no_tbl[sp_heel_item_tbl[j]][3])
 						{
