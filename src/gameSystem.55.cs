@@ -481,7 +481,7 @@ public partial class gameSystem
 			if (app.btlaniTime == 0)
 			{
 				// Effect 20 skips the hit reaction time and the miss sound.
-				if (app.btl_effect != 13)
+				if (app.btl_effect != 20)
 				{
 					if (app.nor_atk_hit_flg[tag])
 					{
