@@ -628,7 +628,7 @@ private int dam_draw_req(GameLib app, int idx, int damage, int flg, int time, in
                 }
                 // Needs the amount still nonzero after the zeroing above. For example, -30 adds
                 // -60 on the source, passed through damage_counter_stop.
-                if ((damage < 0) && ((app.btl_chr_flg3[idx] & KEY_DIR_20) != 0))
+                if ((damage < 0) && ((app.btl_chr_flg3[idx] & KEY_DIR_20) != 0) && (flg != KEY_DIR_12))
                 {
                     num2 = this.damage_counter_stop(app, -damage * 2, 0) * -1;
                     this.dam_draw_req(app, index, num2, KEY_DIR_12, time, wait);
