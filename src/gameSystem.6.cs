@@ -170,6 +170,7 @@ public partial class gameSystem {
 				// trans_mode is shared on app and must return to 0 so the next figure is not
 				// flipped or rotated.
 				app.trans_mode = 0;
+				chr_draw_scale_half_flg = 0; // 描画倍率半分OFF
 			}
 
 			// 透過draw(加算)
