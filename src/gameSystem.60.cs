@@ -176,7 +176,7 @@ public partial class gameSystem
 				{
 					continue;
 				}
-				if ((app.btl_com_dat == 1 && btl_atk_chk(app, chrIdx) == 0) || (app.btl_com_dat != 1 && app.btl_chr_size[chrIdx] != 4 && app.btl_chr_size[chrIdx] != 6 && app.btl_chr_size[chrIdx] != 2 && skill_data_tbl[app.skillIdxSta][3] >= 4 && skill_data_tbl[app.skillIdxSta][3] <= 6 && app.btl_chr_pos[chrIdx] == 2))
+				if ((app.btl_com_dat == 1 && btl_atk_chk(app, chrIdx) == 0) || (app.btl_com_dat != 1 && app.btl_com_dat != 3 && app.btl_chr_size[chrIdx] != 4 && app.btl_chr_size[chrIdx] != 6 && app.btl_chr_size[chrIdx] != 2 && skill_data_tbl[app.skillIdxSta][3] >= 4 && skill_data_tbl[app.skillIdxSta][3] <= 6 && app.btl_chr_pos[chrIdx] == 2))
 				{
 					continue;
 				}
