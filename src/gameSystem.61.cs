@@ -136,7 +136,7 @@ public partial class gameSystem
                 c = 46 - screen_ofx - app.b_menu_act_time_now * (16 * 5);
                 if (app.sys_save[50 + 3] == 0)
                 {
-                    c = 960 + screen_ofx - 46 - 300 + app.b_menu_act_time_now * (16 * 5);
+                    c = 960 + screen_ofx - 46 - 400 + app.b_menu_act_time_now * (16 * 5);
                 }
                 b = 366 + screen_ofy;
                 fillRectRGB(c + 1, b + 1, 398, 260, win_col_tbl[4][0] | (255 << 24), 0, 1);
