@@ -126,7 +126,7 @@ public partial class gameSystem
             tries = 0;
             do
             {
-                if (i == (int)app.btl_act_que_tbl[0])
+                if (i == (int)app.btl_act_que_tbl[0] || app.btl_ply_max == 1)
                     slot = 0;
                 else
                     slot = this.srnd(app) % (app.btl_ply_max - 1) + 1;

@@ -208,6 +208,23 @@ public class BattleTests
 		}
 	}
 
+	// The result screen puts a lone member on the first place, also when an enemy acted last, as
+	// when it falls to its own counter.
+	[Fact]
+	public void ALoneMemberStandsOnTheResultScreenAfterAnEnemyActedLast()
+	{
+		using (GameHarness h = Battle(60))
+		{
+			gameSystem.GameLib app = h.App;
+			Assert.Equal(1, app.btl_ply_max);
+			app.btl_act_que_tbl[0] = 1;
+			h.Call("result_chr_pos_set", app);
+			float[,] pos = h.Get<float[,]>("btl_result_pos_tbl");
+			Vector3 at = h.Get<GameObject[]>("cobj_data_obj")[app.scr_hensu[269]].transform.position;
+			Assert.Equal(new Vector3(pos[0, 0], pos[0, 1], pos[0, 2]), at);
+		}
+	}
+
 	[Fact]
 	public void DamageIsStrengthSquaredOverDefenceWithinATenthAndLessFromTheBackRow()
 	{
