@@ -683,7 +683,7 @@ public partial class gameSystem
 				}
 				else if(GSYS.cobj_data_obj[0+org_z] != null)
 				{
-					GSYS.cobj_data_obj[0+org_z].transform.rotation = new UnityEngine.Quaternion(0.0f,0.0f,0.0f,0.0f);
+					GSYS.cobj_data_obj[0+org_z].transform.rotation = UnityEngine.Quaternion.identity;
 				}
 				if(mode == 0)
 				{
@@ -787,7 +787,7 @@ public partial class gameSystem
 			}
 			else if(GSYS.cobj_data_obj[0+org_z] != null)
 			{
-				GSYS.cobj_data_obj[0+org_z].transform.rotation = new UnityEngine.Quaternion(0.0f,0.0f,0.0f,0.0f);
+				GSYS.cobj_data_obj[0+org_z].transform.rotation = UnityEngine.Quaternion.identity;
 			}
 			if(read_mode != 0)
 			{

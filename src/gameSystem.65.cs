@@ -248,8 +248,8 @@ public partial class gameSystem
             if (a < app.sys_save[KEY_DIR_31] && GSYS.cobj_data_obj[0 + a] != null)
             {
                 chr_btl_animation_all_stop(app, a, -1);
-                GSYS.cobj_data_obj[0 + a].transform.rotation = new UnityEngine.Quaternion(0f, 0f, 0f, 0f);
-                GSYS.cobj_data_obj[0 + a].transform.position.Set(0f, 0f, 0f);
+                GSYS.cobj_data_obj[0 + a].transform.rotation = UnityEngine.Quaternion.identity;
+                GSYS.cobj_data_obj[0 + a].transform.position = new UnityEngine.Vector3(0f, 0f, 0f);
                 g3d_del_req(GSYS.cobj_data_obj[0 + a]);
                 GSYS.cobj_data_obj[0 + a].animation.cullingType = UnityEngine.AnimationCullingType.BasedOnRenderers;
             }
