@@ -563,15 +563,15 @@ public partial class gameSystem
                     {
                         if ((app.btl_chr_flg[i] & 128) == 0)
                         {
-                            this.window_draw(app, baseX - USER_KEY_BUTTON_MAX + (int)app.lvup_ani[0][i] * 8, baseY + 70 + rankUpOfs, 205, KEY_DIR_ANA_ALL, 1, 2, 100);
+                            this.window_draw(app, baseX - USER_KEY_BUTTON_MAX + (int)app.lvup_ani[1][i] * 8, baseY + 70 + rankUpOfs, 205, KEY_DIR_ANA_ALL, 1, 2, 100);
                             this.__setColor(app, 16777215);
                             if (japan)
                             {
-                                this._drawString("ランクＵｐ！", baseX + KEY_DIR_23 - USER_KEY_BUTTON_MAX + (int)app.lvup_ani[0][i] * 8, baseY + 70 + 14 + rankUpOfs);
+                                this._drawString("ランクＵｐ！", baseX + KEY_DIR_23 - USER_KEY_BUTTON_MAX + (int)app.lvup_ani[1][i] * 8, baseY + 70 + 14 + rankUpOfs);
                             }
                             else
                             {
-                                this._drawString("Rank up!", baseX + KEY_DIR_23 - USER_KEY_BUTTON_MAX + (int)app.lvup_ani[0][i] * 8, baseY + 70 + 14 + rankUpOfs);
+                                this._drawString("Rank up!", baseX + KEY_DIR_23 - USER_KEY_BUTTON_MAX + (int)app.lvup_ani[1][i] * 8, baseY + 70 + 14 + rankUpOfs);
                             }
                         }
                         // Rank-up keeps its own counter and latches bit 128 when that counter
