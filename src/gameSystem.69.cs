@@ -184,7 +184,7 @@ public partial class gameSystem {
 			for (n = 0; n < 5; n++) {
 				bool err = false;
 				try {
-					fs = new FileStream(this.mem_path + string.Format("savedata{0}", num), FileMode.OpenOrCreate, FileAccess.Write);
+					fs = new FileStream(this.mem_path + string.Format("savedata{0}", num), FileMode.Create, FileAccess.Write);
 					fs.Write(buf, 0, len);
 				} catch(Exception) {
 					err = true;
