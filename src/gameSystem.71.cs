@@ -629,8 +629,11 @@ public partial class gameSystem {
 		{
 			size = array.Length;
 		}
-		Buffer.BlockCopy(array, 0, this.game_center_save, 0, 8);
-		Buffer.BlockCopy(array, 8, this.game_center_save_trans, 0, 8);
+		Buffer.BlockCopy(array, 0, this.game_center_save, 0, Math.Min(size, 8));
+		if (size > 8)
+		{
+			Buffer.BlockCopy(array, 8, this.game_center_save_trans, 0, size - 8);
+		}
 		return size;
 	}
 

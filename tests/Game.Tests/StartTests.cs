@@ -65,6 +65,19 @@ public class StartTests
 		}
 	}
 
+	// The start reads the achievement record; one cut short by an interrupted write gives what it
+	// holds, and the start goes on.
+	[Fact]
+	public void AShortAchievementRecordIsReadAsFarAsItGoes()
+	{
+		using (GameHarness h = new GameHarness())
+		{
+			File.WriteAllBytes(h.Get<string>("mem_path") + "gc_save", new byte[] { 1, 2, 3, 4, 5 });
+			h.Call("game_center_ctrl_init", h.App);
+			Assert.Equal(new sbyte[] { 1, 2, 3, 4, 5, 0, 0, 0 }, h.Get<sbyte[]>("game_center_save"));
+		}
+	}
+
 	// On the field, pausing marks the pause, stamps the suspend time and frees the fonts with the map
 	// images; resuming brings the fonts back before the next frame draws, the map images over the next
 	// stages, and the field goes on.
