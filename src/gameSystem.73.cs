@@ -111,7 +111,7 @@ public partial class gameSystem
 
         // Matrixの初期化
         gcam.camera.transform.position = new Vector3(0, 0, 0);
-        gcam.camera.transform.rotation = new Quaternion(0, 0, 0, 0);
+        gcam.camera.transform.rotation = Quaternion.identity;
     }
 
     //---------------------------------------------------------------------------
@@ -203,8 +203,8 @@ public partial class gameSystem
         // Line length plus one pixel, so the end pixel is covered. Example: (0,0) to (3,4) gives w
         // = 6.
         w = (float)System.Math.Sqrt((x1 - x0) * (x1 - x0) + (y1 - y0) * (y1 - y0)) + 1.0f;
-        x1 = x0 + w; y1 = y0 + h;
         rot = (float)(System.Math.Atan2(y0 - y1, x1 - x0) / (System.Math.PI / 180.0));
+        x1 = x0 + w; y1 = y0 + h;
 
         set_vert(req_vert[req_cnt], x0, y0, x1, y0, x1, y1, x0, y1);
         if (rot != 0.0f) roll_vert(req_vert[req_cnt], rot, x0 + 0.5f, y0 + h / 2.0f);
