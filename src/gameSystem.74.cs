@@ -165,8 +165,11 @@ public partial class gameSystem
 					// Only the first two touches update touch_pos and first_touch_pos.
 					if (i < 2) //æåãã2æ¬ã¾ã§
 					{
-						set_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
-						if (touch.phase == TouchPhase.Began)
+						if (key_newidx[i] != -1)
+						{
+							set_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
+						}
+						if (touch.phase == TouchPhase.Began && key_newidx[i] != -1)
 						{
 							set_first_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
 						}
@@ -212,7 +215,7 @@ public partial class gameSystem
 								{
 									if (old_mv_x[key_newidx[ret]] != -1)
 									{
-										onTouchEventSub(key_newidx[ret], old_mv_x[ret], old_mv_y[ret], 1);
+										onTouchEventSub(key_newidx[ret], old_mv_x[key_newidx[ret]], old_mv_y[key_newidx[ret]], 1);
 										// count drops by one per ended pointer so the remaining
 										// total can be kept in sys_key_old_cnt; it is put back
 										// from c before the move loop below.
@@ -229,12 +232,15 @@ public partial class gameSystem
 						{
 							if (old_mv_x[pointerIdx] != -1)
 							{
-								onTouchEventSub(pointerIdx, old_mv_x[data], old_mv_y[data], 1);
+								onTouchEventSub(pointerIdx, old_mv_x[pointerIdx], old_mv_y[pointerIdx], 1);
 							}
 						}
 					}
 					
-					set_last_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
+					if (key_newidx[i] != -1)
+					{
+						set_last_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
+					}
 					
 					// 130402 ã¿ãããã¯ãªã¢æãã¿ããã®æä»æ°ãä¿æãã¦ãã¾ãã¨ã
 					sys_key_old_cnt = count;
