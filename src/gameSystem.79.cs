@@ -682,7 +682,7 @@ private int chk_dim_near_idx(int idx){
 							break;
 						}
 						if( hit_on && icade_not_flip_flg == 0 ) {
-							long joyType = 1 << (int) sys_button_key[i, 11];
+							long joyType = 1L << (int) sys_button_key[i, 11];
 							// Hits only reach gb while icade_btn_on_cnt is positive, but they are
 							// always recorded in icade_joy_mem.
 							if(icade_btn_on_cnt > 0) {
