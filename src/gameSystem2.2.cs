@@ -232,7 +232,7 @@ public partial class gameSystem
                     {
                         chg_num = max;
                     }
-                    if (((int)chg_num) < ((int)app.btl_chr_add_str[((int)idx)]))
+                    if (((int)chg_num) <= ((int)app.btl_chr_add_str[((int)idx)]))
                     {
                         if (((int)app.btl_chr_add_str[((int)idx)]) > ((int)0))
                         {
