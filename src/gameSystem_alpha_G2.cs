@@ -57,6 +57,9 @@ public partial class gameSystem
 		// The arc is split into about 20 wedges. The last wedge is clamped at angle_max so it does
 		// not go past the end.
 		step = (angle_max - fast_angle) / 20;
+		if (step <= 0) {
+			return;
+		}
 		
 		int r3, g3, b3;
 		int cnt = 0;
