@@ -102,7 +102,7 @@ public partial class gameSystem {
 			else if(skill_data_tbl[skl_no][11]==1)		tmp2=(hp%1000)/100 + (hp%100)/10;
 			else if(skill_data_tbl[skl_no][11]==2 ){		tmp2=((hp%100)/10 )/2 +2;}
 			else if(skill_data_tbl[skl_no][11]==4)		tmp2=(hp%1000)/100 + (hp%100)/10 + (hp%10);
-			else if(skill_data_tbl[skl_no][11]==5)		tmp2=((hp%100)/10 + (hp%10))/2;	// #0188
+			else if(skill_data_tbl[skl_no][11]==5)		tmp2=((hp%100)/10 + (hp%10))/2;
 			else tmp2=(hp%100)/10 + (hp%10);	// Normal
 
 			if(tmp2<=0){tmp2=1;}
@@ -138,8 +138,8 @@ public partial class gameSystem {
 				}
 			}
 			else if(skill_data_tbl[skl_no][11]==2 ){		tmp2=sp_work + (sp%1000)/100 + sp%10;} // <対象 + 自分（双方）>
-			else if(skill_data_tbl[skl_no][11]==3 ){		tmp2=( sp%10 + sp_work )/2;}	// #0189
-			else if(skill_data_tbl[skl_no][11]==4 ){		tmp2=sp%10;} // #0213
+			else if(skill_data_tbl[skl_no][11]==3 ){		tmp2=( sp%10 + sp_work )/2;}
+			else if(skill_data_tbl[skl_no][11]==4 ){		tmp2=sp%10;}
 			else tmp2=sp_work;												// <対象>
 		}
 		//--<SKL163 応急手当>--
@@ -249,7 +249,7 @@ public partial class gameSystem {
 		if(idx>=app.btl_ply_max  &&  (app.btl_chr_flg2[idx]&0x00000004)>0 ){
 			flg4=true;	//<元が特攻キャラであったフラグを保持>
 		}
-		if((app.btl_chr_flg2[ idx ]&0x02000000)>0 ){	// #0148
+		if((app.btl_chr_flg2[ idx ]&0x02000000)>0 ){
 			god_flg = true;
 		}
 		//--<死亡キャラが行動キャラだった場合、行動キャラ処理を終了させる>--
@@ -271,7 +271,7 @@ public partial class gameSystem {
 		if((app.btl_chr_flg3[idx]&0x04)>0 ){
 			flg4_flg3_chk=true;	//<防御回避フラグを戻すために保持>
 		}
-		if(mode == 0 && idx>=app.btl_ply_max  &&  ( app.monster_dat_tbl[idx-app.btl_ply_max][19]&0x0100 )>0 ) {	// #0213
+		if(mode == 0 && idx>=app.btl_ply_max  &&  ( app.monster_dat_tbl[idx-app.btl_ply_max][19]&0x0100 )>0 ) {
 			if( app.btl_emy_no[idx-app.btl_ply_max] < 144 ){
 				//--<宝箱リクエスト＊1回のみ発生、以降は発生なし>--
 				if( app.kibako_open_flg==false ){
@@ -336,7 +336,7 @@ public partial class gameSystem {
 			btl_animation_req( app.scr_hensu[269+idx], 14, 0.05f, 1 );	//<"死亡"アニメーションのリクエスト>
 			{
 				int rep = app.scr_hensu[269+idx];
-				//--<HP回復<対象>が死亡していても蘇生持ちに発声させます>   #0086
+				//--<HP回復<対象>が死亡していても蘇生持ちに発声させます>
 				if( app.btl_auto_flg==false || app.btl_ply_death==app.btl_ply_max ){
 					// Voice index is 40 plus the start from table row 7, plus a random offset
 					// below the count. Each character has a start and count pair at rep<<1.
@@ -384,7 +384,7 @@ public partial class gameSystem {
 				//--<特殊グループ（先遣隊）は演出をカット>--
 				if( app.btl_emy_no[idx-app.btl_ply_max]<138  ||  app.btl_emy_no[idx-app.btl_ply_max] >= 144 ){
 					efe_pos_set( app, idx, 0 );
-					if( app.btl_chr_img_no[idx] == 22 || app.btl_chr_img_no[idx] == 21 ){	// #0150
+					if( app.btl_chr_img_no[idx] == 22 || app.btl_chr_img_no[idx] == 21 ){
 						effect_request( 2, app.efe_pos[0]   , app.efe_pos[1]   , app.efe_pos[2]   , idx+1, 0 , btl_efe_size_get(app,idx), new Vector3(0.0f,0.0f,0.0f), new Vector3(0.0f,0.0f,0.0f) );
 						effect_request( 2, app.efe_pos[0]   , app.efe_pos[1]   , app.efe_pos[2]   , idx+1, 10, btl_efe_size_get(app,idx), new Vector3(0.0f,0.0f,0.0f), new Vector3(0.0f,0.0f,0.0f) );
 						effect_request( 2, app.efe_pos[0]+20, app.efe_pos[1]   , app.efe_pos[2]   , idx+1, 10, btl_efe_size_get(app,idx), new Vector3(0.0f,0.0f,0.0f), new Vector3(0.0f,0.0f,0.0f) );
@@ -447,7 +447,7 @@ public partial class gameSystem {
 				}
 				//--<スコア用のカウント>--
 				//--<10体以上のオーバーキルは常にオーバーキル回数が10になる>--
-				if( app.btl_over_kill_max<app.over_kill_num[idx] ){	// #0012
+				if( app.btl_over_kill_max<app.over_kill_num[idx] ){
 					app.btl_over_kill_max=app.over_kill_num[idx];
 					if( app.btl_over_kill_max>10 ){
 						app.btl_over_kill_max=10;
@@ -632,16 +632,16 @@ public partial class gameSystem {
 						}
 					}
 					//--<レア道具確率パラメタ処理>--
-					Update_Counter( app, 1099, 1 );	// #0034
+					Update_Counter( app, 1099, 1 );
 					app.rare_percentage_up = 0;
 				}
 			}
 
 			//--<芋虫＜２＞復活抑制>--
-			app.btl_chr_flg[idx] = (app.btl_chr_flg[idx]|0x00000020);// #0030
+			app.btl_chr_flg[idx] = (app.btl_chr_flg[idx]|0x00000020);
 			app.btldeathTime = 21;
 			// These two image numbers get six staggered effects above, so they wait longer.
-			if( app.btl_chr_img_no[idx] == 22 || app.btl_chr_img_no[idx] == 21 ){	// #0150
+			if( app.btl_chr_img_no[idx] == 22 || app.btl_chr_img_no[idx] == 21 ){
 				app.btldeathTime = 90;
 			}
 
@@ -677,7 +677,7 @@ public partial class gameSystem {
 			}
 			if( app.lboss_gokou_id != null ){
 				Object.Destroy( app.lboss_gokou_id );
-				app.lboss_gokou_id	= null;				// ###153
+				app.lboss_gokou_id	= null;
 				GSYS.res_unload_req_flg = 1;
 			}
 		}
@@ -704,7 +704,7 @@ public partial class gameSystem {
 			app.btl_chr_flg2[ idx ] = app.btl_chr_flg2[ idx ] | 0x04;
 			app.btl_chr_stat[ idx ] = app.btl_chr_stat[ idx ] | 0x8000;	// ※240対応
 		}
-		if( app.over_kill_num[idx]>1 && idx >= app.btl_ply_max ){	// #0024
+		if( app.over_kill_num[idx]>1 && idx >= app.btl_ply_max ){
 			Update_Counter( app, 1009, app.over_kill_num[idx]-1 );
 		}
 		// Cleared after the counter update above, so the next death starts from zero.
@@ -751,7 +751,7 @@ public partial class gameSystem {
 	private void btl_que_chr_pos_set( GameLib app, int idx, int set_idx )
 	{
 		// HP of 0 still allows moving; only negative HP returns.
-		if(app.btl_chr_hp[idx]<0){return;}	// #0016_mod
+		if(app.btl_chr_hp[idx]<0){return;}
 		int i;
 		if( que_tbl_pos_get( app, idx )>=KEY_DIR_0 ){ return; }
 		//--<行動キューから消去>--
