@@ -150,7 +150,7 @@ public partial class gameSystem
 		new string[]{ "Tactics", "Quests", "Shop" }
 	};
 
-	// Item groups of the item menu (item_grp_str_tbl is in gameSystem.88.cs).
+	// Item groups of the item menu (item_grp_str_tbl is in gameSystem.ItemEquipTables.cs).
 	private static string[] e_item_grp_str_tbl = { "Items", "Weapons", "Armor", "Accessories" };
 
 	// Battle commands in selBtl order.
@@ -205,7 +205,7 @@ public partial class gameSystem
 		"Learned when the other four jobs", "reach 99; an almighty job.", ""
 	};
 
-	// Battle status names, index-aligned with stat_darw_list in gameSystem.87.cs.
+	// Battle status names, index-aligned with stat_darw_list in gameSystem.DrawResourceTables.cs.
 	private static string[] stat_draw_name = { "弱体", "毒", "麻痺", "睡眠", "呪い", "混乱", "バーサク" };
 	private static string[] e_stat_draw_name = { "Weak", "Poison", "Paralysis", "Sleep", "Curse", "Confusion", "Berserk" };
 

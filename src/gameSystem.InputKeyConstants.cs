@@ -34,15 +34,15 @@ public partial class gameSystem
 	public const int KEY_DIR_ANA_ALL3 = 52;
 	public const int KEY_DIR_ANA_ALL4 = 53;
 	public const int KEY_SENSOR_INIT = 54;
-	// window_draw frame patterns 52..59, and the treasure chest pair {KEY_DIR_MAX, 57}, {58, 59} in gameSystem.5.cs
+	// window_draw frame patterns 52..59, and the treasure chest pair {KEY_DIR_MAX, 57}, {58, 59} in gameSystem.FieldCharacterSetupDraw.cs
 	public const int KEY_DIR_ALL = 55;
 	public const int KEY_DIR_MAX = 56;
-	// (KeyCode)KEY_ALL_WORK_IDX stands for the X button (KeyCode.X = 120) between A/B and Y in gameSystem.74.cs
+	// (KeyCode)KEY_ALL_WORK_IDX stands for the X button (KeyCode.X = 120) between A/B and Y in gameSystem.InputTouchEventsAndGameLoop.cs
 	public const int KEY_ALL_WORK_IDX = 120;
 	// key indexes of the title's contact and Facebook buttons, tested as joyTrg bits 4194304L and 8388608L
 	public const long KEY_LADDER = 22;
 	public const long KEY_MANUVA = 23;
-	// key_on_proc modes 256, 512, 1024 and 768; imgW/imgH = SYS_KEY_BUTTON_MOVE_END/SYS_KEY_BUTTON_OFF in gameSystem.52.cs
+	// key_on_proc modes 256, 512, 1024 and 768; imgW/imgH = SYS_KEY_BUTTON_MOVE_END/SYS_KEY_BUTTON_OFF in gameSystem.BattleModelLoading.cs
 	public const int SYS_KEY_BUTTON_OFF = 512;
 	public const int SYS_KEY_BUTTON_MOVE = 768;
 	public const float PI = 3.14159265f;
