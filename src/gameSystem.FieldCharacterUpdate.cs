@@ -869,7 +869,7 @@ public partial class gameSystem
 					else
 					{
 						a=hit_chk2(app, g,h,0,0);
-						// In this mode the hero may only step onto hit code 60.
+						// In this mode only hit code 60 blocks the hero.
 						if(a>=60 && a<=60)
 						{
 							a=85;
