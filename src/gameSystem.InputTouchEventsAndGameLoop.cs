@@ -163,13 +163,10 @@ public partial class gameSystem
 					}
 					
 					// Only the first two touches update touch_pos and first_touch_pos.
-					if (i < 2) //æåãã2æ¬ã¾ã§
+					if (i < 2 && key_newidx[i] != -1) //æåãã2æ¬ã¾ã§
 					{
-						if (key_newidx[i] != -1)
-						{
-							set_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
-						}
-						if (touch.phase == TouchPhase.Began && key_newidx[i] != -1)
+						set_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
+						if (touch.phase == TouchPhase.Began)
 						{
 							set_first_touch_pos(key_newidx[i], key_newx[i], key_newy[i]);
 						}
