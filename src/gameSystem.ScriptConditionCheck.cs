@@ -170,11 +170,7 @@ public partial class gameSystem {
 		}
 		for(int a = 0;a < 4;a ++){
 			if(app.map_item_max_keep_tbl[a][0] == 0 ||
-			   app.map_item_max_keep_tbl[a][0] == tbox_pla_no ||
-			   tbox_pla_no == -1){
-				if(tbox_pla_no == -1){
-					tbox_pla_no = app.scr_hensu[260];
-				}
+			   app.map_item_max_keep_tbl[a][0] == tbox_pla_no){
 				app.tbox_map_idx_tbl[tbox_idx] = (sbyte)tbox_pla_no;
 				app.map_item_max_keep_tbl[a][0] = (sbyte)tbox_pla_no;
 				app.map_item_max_keep_tbl[a][1]++;
@@ -623,7 +619,7 @@ public partial class gameSystem {
 	/// </summary>
 	int scr_action_chk_sub(GameLib app, int start_idx, int base_size,
 						   int makFlg, int chk_mode){
-		int chk = 0, num = 0, cnt = 0, length;
+		int chk = 0, num = 0, length;
 		bool if_flg;
 		int a = 0, c,d,e,f,g,h,i;
 		int workFlg;
@@ -736,7 +732,6 @@ public partial class gameSystem {
 					d				= start_idx;
 					start_idx		+= base_size;
 					a				= num;
-					cnt				= 0;
 				}
 				else{
 					if(makFlg == 2){
