@@ -715,7 +715,7 @@ public partial class gameSystem
 
     public IEnumerator coroutine_data_download(gameSystem.GameLib app)
     {
-        String url = "http://files.example/apk_files/APP_ID/";
+        String url = "https://files.example/apk_files/APP_ID/";
 
         String path;
         if (storage_mode == 1)
@@ -836,7 +836,7 @@ public partial class gameSystem
 
     public IEnumerator coroutine_data_chk(gameSystem.GameLib app)
     {
-        String url = "http://files.example/apk_files/APP_ID/";
+        String url = "https://files.example/apk_files/APP_ID/";
         String fname = String.Format("{0}{1, 2:d2}_hs.bin", dl_fname, data_download_idx);
         String local_fname = String.Format("{0}{1, 2:d2}_hs.bin", "data", data_download_idx);
         WWW www = new WWW(url + fname);
