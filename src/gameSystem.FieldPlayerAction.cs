@@ -132,10 +132,7 @@ public partial class gameSystem
                     app.gchr_y[num] = (app.gchr_object_y[num] += (short)(app.gchr_spd_y[num] / KEY_DIR_20));
                     if (app.gchr_spd_y[num] / KEY_DIR_20 == 0)
                     {
-                        // This snap subtracts half the height, where the arrival test and the
-                        // arrival snap above subtract height-1; keep this in mind when changing
-                        // either.
-                        app.gchr_y[num] = ((short)(app.ply_act_mov_pos[dat_idx + 1] - (app.gchr_atr_size_y[num] / 2)));
+                        app.gchr_y[num] = ((short)(app.ply_act_mov_pos[dat_idx + 1] - (app.gchr_atr_size_y[num] - 1)));
                     }
                     if (num < 2)
                     {
@@ -840,6 +837,9 @@ public partial class gameSystem
                 app.ply_fmov_x[0] = app.gchr_x[0] << 16;
                 app.ply_fmov_y[0] = app.gchr_y[0] << 16;
                 app.ply_fmov_muki[0] = (sbyte)app.gchr_muki[0];
+                app.ply_fmov_x[1] = app.gchr_x[1] << 16;
+                app.ply_fmov_y[1] = app.gchr_y[1] << 16;
+                app.ply_fmov_muki[1] = (sbyte)app.gchr_muki[1];
             }
             else
             {

@@ -779,7 +779,7 @@ public partial class gameSystem
                 break;
             }
             e = app.map_data[b / 60][c / 60] & 4095;
-            if (((e >= app.atrWlk[gameSystem.KEY_DIR_9]) && (e <= app.atrWlk[7])) || ((app.atrWlk[7] == 0) && (e >= app.atrWlk[gameSystem.KEY_DIR_9]) && (e <= app.atrWlk[3])))
+            if (((e >= app.atrWlk[gameSystem.KEY_DIR_9]) && (e <= app.atrWlk[7])) || ((app.atrWlk[7] == 0) && (e >= app.atrWlk[gameSystem.KEY_DIR_9]) && ((e <= app.atrWlk[3]) || (e <= app.atrWlk[5]))))
             {
                 if (e <= app.atrWlk[3])
                 {

@@ -385,4 +385,52 @@ public class FieldTests
 			Assert.Equal(360, app.gchr_y[0]);
 		}
 	}
+
+	// The heroes' walking steps run in 16.16 fixed point (ply_fmov); the rules that set a hero's
+	// cell directly must set that position too. A move toward a point whose last vertical step
+	// rounds to zero lands the foot on the point and ends; a swap of places leaves each hero where
+	// the other stood; and with no upper band (atrWlk[7] 0) the floor test still counts the band
+	// above atrWlk[3] up to atrWlk[5].
+	[Fact]
+	public void HeroMovesEndOnTheirTargetAndKeepTheFixedPointPositionInStep()
+	{
+		using (GameHarness h = NewGame())
+		{
+			gameSystem.GameLib app = h.App;
+			app.gchr_atr_size_x[1] = 40;
+			app.gchr_atr_size_y[1] = 60;
+			app.ply_act_mov_pos[4] = 300;
+			app.ply_act_mov_pos[5] = 400;
+			app.gchr_x[1] = app.gchr_object_x[1] = 300 - 20;
+			app.gchr_y[1] = app.gchr_object_y[1] = 400 - 59 - 20;
+			app.gchr_spd_x[1] = 0;
+			app.gchr_spd_y[1] = 10;
+			app.ply_act_flg = 2;
+			for (int i = 0; i < 3 && app.ply_act_flg == 2; i++)
+			{
+				h.Call("ply_act_go", app, 1);
+			}
+			Assert.Equal(-1, app.ply_act_flg);
+			Assert.Equal(400 - 59, app.gchr_y[1]);
+
+			app.gchr_x[0] = app.gchr_object_x[0] = 120;
+			app.gchr_y[0] = app.gchr_object_y[0] = 300;
+			app.gchr_x[1] = app.gchr_object_x[1] = 180;
+			app.gchr_y[1] = app.gchr_object_y[1] = 360;
+			app.scr_hensu[1434] = 0;
+			app.scr_hensu[1435] = 1;
+			app.scr_hensu[1464] = app.scr_hensu[1465] = (short)(((app.scr_hensu[299] & 63) << 2) + app.scr_hensu[300]);
+			h.Call("ply_main_chg", app);
+			Assert.Equal(new[] { 180 << 16, 120 << 16 }, new[] { app.ply_fmov_x[0], app.ply_fmov_x[1] });
+			Assert.Equal(new[] { 360 << 16, 300 << 16 }, new[] { app.ply_fmov_y[0], app.ply_fmov_y[1] });
+
+			app.atrWlk[gameSystem.KEY_DIR_9] = 1;
+			app.atrWlk[3] = 10;
+			app.atrWlk[5] = 20;
+			app.atrWlk[7] = 0;
+			app.gchr_atr_size_x[2] = app.gchr_atr_size_y[2] = 60;
+			app.map_data[2][2] = app.map_data[3][2] = app.map_data[2][3] = app.map_data[3][3] = 15;
+			Assert.Equal(1, (int)h.Call("map_floor_chk", app, 2, 150, 150, 0, 1));
+		}
+	}
 }
