@@ -114,7 +114,7 @@ public partial class gameSystem
             }
             x += shared_data.sys_2d_ofs_x;
             y += shared_data.sys_2d_ofs_y;
-            drawRect(x, y, w, h);
+            drawRect(x, y, w, h, req_col2);
         }
         /// <summary>
         /// Little-endian. Bytes 0x34,0x12 give 0x1234, and 0xFF,0xFF gives -1 because of the cast

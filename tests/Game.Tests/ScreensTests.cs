@@ -15,6 +15,19 @@ public class ScreensTests
 		return (string)typeof(Material).GetField("source", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m);
 	}
 
+	// An outline at fractional coordinates is four lines of the current colour.
+	[Fact]
+	public void AnOutlineAtFractionalCoordinatesIsFourLines()
+	{
+		using (GameHarness h = new GameHarness())
+		{
+			int before = h.Get<int>("req_cnt");
+			MethodInfo draw = typeof(gameSystem).GetMethod("drawRect", BindingFlags.NonPublic | BindingFlags.Instance, new[] { typeof(float), typeof(float), typeof(float), typeof(float) });
+			draw.Invoke(h.Game, new object[] { 10.5f, 20.5f, 30f, 40f });
+			Assert.Equal(before + 4, h.Get<int>("req_cnt"));
+		}
+	}
+
 	// One frame of the 2D layer with a plain fill, an additive fill and a glyph from the font texture
 	// gets one material each from req_flush, as well-formed ShaderLab with the right blend and texture stage.
 	[Fact]
