@@ -49,10 +49,11 @@ private int cha_skill_master_chk(GameLib app, int cha, int skill_no)
 {
     int num;
     int num2 = 0;
-    // Returns 1 once any of bits 1..96 in this character's scr_hensu block is set, otherwise 0.
+    // Returns 1 when this character has mastered skill skill_no (bit skill_no+1 of its scr_hensu
+    // block, for skills 0..95), otherwise 0.
     for (num = 0; num < 0x60; num++)
     {
-        if (this.sint_bit_get(app, app.scr_hensu, 0x25a + (cha * KEY_DIR_3), KEY_DIR_3, num + 1) != 0)
+        if (num == skill_no && this.sint_bit_get(app, app.scr_hensu, 0x25a + (cha * KEY_DIR_3), KEY_DIR_3, num + 1) != 0)
         {
             num2 = 1;
             break;

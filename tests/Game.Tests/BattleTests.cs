@@ -187,6 +187,19 @@ public class BattleTests
 		}
 	}
 
+	// Mastery is read per skill: the bit of one skill says nothing of another.
+	[Fact]
+	public void MasteryOfOneSkillIsNotMasteryOfAnother()
+	{
+		using (GameHarness h = new GameHarness())
+		{
+			gameSystem.GameLib app = h.App;
+			h.Call("sint_bit_set", app, app.scr_hensu, 602, gameSystem.KEY_DIR_3, 3 + 1, 1);
+			Assert.Equal(1, (int)h.Call("cha_skill_master_chk", app, 0, 3));
+			Assert.Equal(0, (int)h.Call("cha_skill_master_chk", app, 0, 5));
+		}
+	}
+
 	[Fact]
 	public void FleeingEndsTheBattleWithoutRewards()
 	{
